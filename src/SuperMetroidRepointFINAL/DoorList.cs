@@ -1,0 +1,102 @@
+#region Using Directives
+
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Xml;
+using System.Linq;
+
+#endregion
+
+namespace SuperMetroidAutoRepointTool
+{
+    public class DoorList: ROMObject
+    {
+        public List<Door> doors = new List<Door>();
+        public byte padzero;
+
+        public DoorList(ROM rom, Address address) : base(address)
+        {
+            Address a = null;
+            short temporary = 0;
+            a = new Address(rom.ReadShort(address, temporary), 131);
+            while (a.Valid() && a.GetShortAddressSNES() != 65535)
+            {
+                doors.Add(new Door(rom, a));
+                temporary += 2;
+                a = new Address(rom.ReadShort(address, temporary), 131);
+            }
+        }
+
+        public DoorList(XmlElement node) : base(143)
+        {
+            foreach (XmlElement childNode in node.ChildNodes)
+                doors.Add(new Door(childNode));
+        }
+
+        public DoorList(DoorList copyData) : base(copyData.address) 
+        {
+            foreach (Door d in copyData.doors)
+                doors.Add(new Door(d));
+            this.padzero = copyData.padzero;
+        }
+
+        public DoorList() : base(143) { }
+
+        public override bool Equals(object o)
+        {
+            if (o == null)
+                return false;
+            if (!(o is DoorList))
+                return false;
+            DoorList l = (DoorList)o;
+            return this.doors.SequenceEqual(l.doors);
+        }
+
+        public override ushort GetROMsize()
+        {
+            return (ushort)(this.doors.Count * 2 + this.padzero);
+        }
+
+        public override void GetROMdata(byte[] data, ushort index)
+        {
+            ushort temporary = index;
+            foreach (Door d in this.doors)
+            {
+                ROM.ShortAddressToArray(data, temporary, d.address);
+                temporary += 2;
+            }
+            for (int i = 0; i < this.padzero; i++)
+            {
+                ROM.ByteToArray(data, temporary, 0);
+                temporary++;
+            }
+        }
+
+        public override XmlElement GetXML(XmlDocument doc)
+        {
+            XmlElement result = doc.CreateElement("Doors");
+            foreach (Door d in this.doors)
+                result.AppendChild(d.GetXML(doc));
+            return result;
+        }
+
+        public override void OpenMenu(ContextMenuStrip menu)
+        {
+            ToolStripItem addDoor = menu.Items.Find("btnAdd", false).First();
+            addDoor.Visible = true;
+            addDoor.Text = "Add Door";
+            ToolStripItem copyDoor = menu.Items.Find("btnCopy", false).First();
+            copyDoor.Visible = false;
+            ToolStripItem pasteDoor = menu.Items.Find("btnPaste", false).First();
+            pasteDoor.Visible = true;
+            ToolStripItem removeDoor = menu.Items.Find("btnRemove", false).First();
+            removeDoor.Visible = false;
+            ToolStripItem moveUpDoor = menu.Items.Find("btnMoveUp", false).First();
+            moveUpDoor.Visible = false;
+            moveUpDoor.Enabled = false;
+            ToolStripItem moveDownDoor = menu.Items.Find("btnMoveDown", false).First();
+            moveDownDoor.Visible = false;
+            moveDownDoor.Enabled = false;
+        }
+    }
+}
