@@ -3,7 +3,6 @@ using System;
 
 using System.Linq;
 using System.Xml;
-using CycleDetection;
 using System.Collections;
 using System.Windows.Forms;
 using SuperMetroidAutoRepointTool.Forms.Logger;

@@ -14,6 +14,15 @@ namespace SuperMetroidAutoRepointTool
         public ushort dataconst = 0xFFFF;
         #endregion
 
+        /// <summary>
+        /// Scroll pointers below 0x8000 fill every screen with that scroll value.
+        /// </summary>
+        public static class ScrollConst
+        {
+            public const ushort RED = 0x0000;
+            public const ushort BLUE = 0x0001;
+        }
+
         public ScrollData(ROM rom, Address address, byte width, byte height) : base(address)
         {
             if (address.Valid())

@@ -3,7 +3,6 @@ using System.IO;
 using System;
 
 using System.Linq;
-using CycleDetection;
 using System.Windows.Forms;
 using SuperMetroidAutoRepointTool.Forms.Logger;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System;
 
 using System.Linq;
-using CycleDetection;
 using System.Windows.Forms;
 using SuperMetroidAutoRepointTool.Forms.Logger;
 

@@ -64,6 +64,17 @@ namespace SuperMetroidAutoRepointTool
         readonly private uint adrSNES;
         readonly private uint adrPC;
 
+        /// <summary>
+        /// Banks that each kind of structure lives in.
+        /// </summary>
+        public static class AddressType
+        {
+            public const byte DEMO_ROOM = 0x82;
+            public const byte DOOR = 0x83;
+            public const byte ROOM_HEADER = 0x8F;
+            public const byte MUSIC = 0xCF;
+        }
+
         private void Validate()
         {
             if (!Valid())

@@ -4,6 +4,14 @@ using System.Linq;
 using SuperMetroidAutoRepointTool.Forms.Logger;
 
 namespace SuperMetroidAutoRepointTool {
+    /// <summary>
+    /// A position that can be moved by a number of units and measured against another.
+    /// </summary>
+    public interface IIntAddition<T> {
+        T Add(int offset);
+        int Diff(T other);
+    }
+
     /**
      * Implements a set of intervals that auto-merges and detect overlapping intervals. 
      */

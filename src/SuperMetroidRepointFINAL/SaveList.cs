@@ -38,6 +38,20 @@ namespace SuperMetroidAutoRepointTool
             return this.saves.SequenceEqual(l.saves);
         }
 
+        public override ushort GetROMsize()
+        {
+            return (ushort)saves.Sum(s => s.GetROMsize());
+        }
+
+        public override void GetROMdata(byte[] data, ushort index)
+        {
+            foreach (SaveRoom s in saves)
+            {
+                s.GetROMdata(data, index);
+                index += s.GetROMsize();
+            }
+        }
+
         public override XmlElement GetXML(XmlDocument doc)
         {
             XmlElement result = doc.CreateElement("Saves");

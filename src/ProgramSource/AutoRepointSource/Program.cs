@@ -416,11 +416,15 @@ namespace SuperMetroidAutoRepointTool {
         /// <summary>
         /// Collects the XML that represents the object.
         /// </summary>
-        public abstract XmlElement GetXML(XmlDocument doc);
+        public virtual XmlElement GetXML(XmlDocument doc) {
+            throw new NotSupportedException();
+        }
         /// <summary>
         /// Creates and opens the menu that allows for manipulation of the object. Physically manipulates the object.
         /// </summary>
-        public abstract void OpenMenu(ContextMenuStrip menu);
+        public virtual void OpenMenu(ContextMenuStrip menu) {
+            throw new NotSupportedException();
+        }
         public byte duplicate = 0xFF;
 
         protected ROMObject(Address address) {

@@ -44,6 +44,14 @@ namespace SuperMetroidAutoRepointTool.GFX
             }
         }
 
+        public Tileset(Tileset copyData) : base(copyData.address)
+        {
+            name = copyData.name;
+            tiletable = copyData.tiletable;
+            GFXtable = copyData.GFXtable;
+            palette = copyData.palette;
+        }
+
         public override bool Equals(object o)
         {
             if (o == null)
