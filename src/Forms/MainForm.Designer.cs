@@ -149,6 +149,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.asmToolStripMenuItem.Name = "asmToolStripMenuItem";
             this.asmToolStripMenuItem.Text = "ASM";
+            this.asmToolStripMenuItem.Click += new System.EventHandler(this.AsmToolStripMenuItem_Click);
             // 
             // titleDemosToolStripMenuItem
             // 

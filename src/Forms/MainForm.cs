@@ -28,6 +28,11 @@ namespace SuperMetroidAutoRepointTool
             Logger.LogTextBox = txtLog;
         }
 
+        private void AsmToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new Forms.ASMForm().Show();
+        }
+
         public void Form1_Load(object sender, EventArgs e)
         {
             config = new SMARTConfig();
@@ -137,6 +142,15 @@ namespace SuperMetroidAutoRepointTool
             {
                 ProjectConfig project = config.projectConfig;
                 ROM rom = new ROM(project.ROMfile);
+                // The project's assembly: its space is kept out of allocation, its bytes are written last.
+                ASMcollection asm = null;
+                string asmdir = Path.Combine(ProjectPath("Assembly"), "ASM");
+                if (config.Assembler != "" && Directory.Exists(asmdir))
+                {
+                    asm = new ASMcollection(config.Assembler, asmdir);
+                    asm.FindCollisions();
+                }
+                roomgraph.asmspace = asm?.GetRAMUsed() ?? new Interval<Address>();
                 roomgraph.ExportToROM(rom);
                 if (project.saveNames)
                     roomgraph.SaveRoomNames(rom);
@@ -148,6 +162,7 @@ namespace SuperMetroidAutoRepointTool
                     if (project.patchQuickmet)
                         roomgraph.tilesets.PatchQuickmet(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files", "quickmet.exe"));
                 }
+                asm?.ASM.ForEach(file => file.SaveToRom(rom));
                 rom.SaveROM(project.ROMfile);
                 rom.CloseROM();
                 Logger.info("ROM written: " + project.ROMfile);

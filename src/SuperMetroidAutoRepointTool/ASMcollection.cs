@@ -277,7 +277,7 @@ namespace SuperMetroidAutoRepointTool
         {
             while (!ready) ;
             interval.Fold((Address start, Address end) => {
-                rom.WriteByteArray(start, bin, (ushort)(end.GetAddressPC() - start.GetAddressPC() + 1));
+                rom.WriteByteArray(start, new ArraySegment<byte>(bin, (int)start.GetAddressPC(), (int)(end.GetAddressPC() - start.GetAddressPC() + 1)).ToArray(), (ushort)(end.GetAddressPC() - start.GetAddressPC() + 1));
             });
         }
 

@@ -39,6 +39,9 @@ namespace SuperMetroidAutoRepointTool
 
         public List<ASMrom> ASMlist = new List<ASMrom>();
 
+        // Space used by the project's assembly (set by To ROM), kept out of allocation like the configured ASM space.
+        public Interval<Address> asmspace = new Interval<Address>();
+
         public AreaMap[] areamaps = new AreaMap[8];
 
         // Constructor builds graph from information read from supplied ROM data.
@@ -625,7 +628,8 @@ namespace SuperMetroidAutoRepointTool
             demomoviedataallocator = new ROMAllocator(MainForm.config.projectConfig.demomoviespace);
 
             // Give a reservation to the space used by ASM, which should stay untouched.
-            Interval<Address> asmusedspace = MainForm.config.projectConfig.asmusedspace;
+            Interval<Address> asmusedspace = new Interval<Address>(MainForm.config.projectConfig.asmusedspace);
+            asmusedspace.AddInterval(asmspace);
             roomallocator.ReserveInterval(asmusedspace);
             enemyallocator.ReserveInterval(asmusedspace);
             enemytypeallocator.ReserveInterval(asmusedspace);
@@ -844,6 +848,7 @@ namespace SuperMetroidAutoRepointTool
         {
             roomnamesallocator = new ROMAllocator(MainForm.config.projectConfig.roomnamespace);
             roomnamesallocator.ReserveInterval(MainForm.config.projectConfig.asmusedspace);
+            roomnamesallocator.ReserveInterval(asmspace);
             roomnamesallocator.ClearROM(rom);
             AreaNameList allnames = new AreaNameList();
 
