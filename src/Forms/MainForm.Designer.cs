@@ -129,11 +129,13 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.tilesetGraphicsToolStripMenuItem.Name = "tilesetGraphicsToolStripMenuItem";
             this.tilesetGraphicsToolStripMenuItem.Text = "Tileset Graphics";
+            this.tilesetGraphicsToolStripMenuItem.Click += new System.EventHandler(this.TilesetGraphicsToolStripMenuItem_Click);
             // 
             // tilesetOrderToolStripMenuItem
             // 
             this.tilesetOrderToolStripMenuItem.Name = "tilesetOrderToolStripMenuItem";
             this.tilesetOrderToolStripMenuItem.Text = "Tileset Order";
+            this.tilesetOrderToolStripMenuItem.Click += new System.EventHandler(this.TilesetOrderToolStripMenuItem_Click);
             // 
             // musicEditorToolStripMenuItem
             // 

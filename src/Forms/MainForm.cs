@@ -117,6 +117,33 @@ namespace SuperMetroidAutoRepointTool
                 File.WriteAllBytes(Path.Combine(dir, "tileset.tpl"), tileset.palette.GetTPLData());
         }
 
+        private void TilesetGraphicsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                // The selected room state's tileset, or the first SCE tileset
+                object selected = treeRooms.SelectedNode?.Tag;
+                RoomState state = selected as RoomState ?? (selected as StateContainer)?.state;
+                new Forms.GFXTestForm(roomgraph.tilesets.SCE[state?.GFXset ?? 0]).Show();
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not show the tileset.", ex);
+            }
+        }
+
+        private void TilesetOrderToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                new Forms.TilesetOrderEditor(roomgraph.tilesets, roomgraph.rooms).Show();
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not open the tileset order editor.", ex);
+            }
+        }
+
         public void FromXMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
