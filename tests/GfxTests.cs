@@ -94,5 +94,16 @@ public class GfxTests
         Directory.Delete(dir, true);
         Assert.Equal(gfx, fromFolder.GFXtable.GetUncompressedData());
         Assert.Equal(fromRom, fromFolder);
+
+        // Drawing its tile table: it names more tiles than the 4 it has, those are left out
+        using (new GFXTestForm(fromFolder)) // makes the tiles' bitmaps
+        using (System.Drawing.Bitmap shot = new System.Drawing.Bitmap(128, 16))
+        using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(shot))
+        {
+            for (ushort m = 0; m < 8; m++)
+                fromFolder.DrawTile(g, m, new System.Drawing.Point(16 * m, 0), false, false);
+            byte p = fromFolder.GFXtable.tiles[0].Pixels[0, 0];
+            Assert.Equal(fromFolder.palette.palettes[1].colors[p].GetSystemColor().ToArgb(), shot.GetPixel(0, 0).ToArgb());
+        }
     }
 }

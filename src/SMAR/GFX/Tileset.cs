@@ -67,7 +67,7 @@ namespace SuperMetroidAutoRepointTool.GFX
             for (int i = 0; i < 4; i++)
             {
                 GFX.Tile cur = tiletable.tiles[tile][i];
-                if (cur.ID >= 768)
+                if (cur.ID >= GFXtable.tiles.Length)
                     continue;
                 GFXtable.tiles[cur.ID].DrawTile(graphic, (Nibble) cur.Pallet, new System.Drawing.Point(loc.X + ((xFlip ^ (i % 2 > 0)) ? 8 : 0), loc.Y + ((yFlip ^ (i / 2 > 0)) ? 8 : 0)), cur.Hflip ^xFlip, cur.Vflip ^ yFlip);
             }
