@@ -32,7 +32,7 @@ namespace SuperMetroidAutoRepointTool.BGM
 		}
 
 		// Load from a folder full of BGM bin files
-		public MusicCollectionList(string bgmdir) : this( Directory.EnumerateFiles(bgmdir, "*.bin").ToArray() )
+		public MusicCollectionList(string bgmdir) : this( Directory.EnumerateFiles(bgmdir, "*.bin").OrderBy(f => f).ToArray() )
 		{
 		}
 

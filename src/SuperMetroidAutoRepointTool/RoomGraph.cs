@@ -528,7 +528,9 @@ namespace SuperMetroidAutoRepointTool
             }
             catch (Exception e)
             {
-                MessageBox.Show("The data exceeds the available space in the ROM as configured.\n\n" + e.Message + "\n",
+                if (MainForm.consoleout)
+                    Logger.error("Could not allocate space in ROM: " + e.Message);
+                else MessageBox.Show("The data exceeds the available space in the ROM as configured.\n\n" + e.Message + "\n",
                     "Warning: Could not allocate space in ROM",
                     MessageBoxButtons.OK);
             }

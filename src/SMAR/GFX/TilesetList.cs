@@ -75,14 +75,14 @@ namespace SuperMetroidAutoRepointTool.GFX
             : base(0x8F)
         {
             var creloc = new DirectoryInfo(Path.Combine(tilesetdir, "CRE"));
-            var credirs = creloc.GetDirectories();
+            var credirs = creloc.GetDirectories().OrderBy(d => d.Name).ToArray();
             multiCRE = credirs.Count() > 1;
             foreach (var dir in credirs)
             {
                 this.CRE.Add(new Tileset(dir));
             }
             var sceloc = new DirectoryInfo(Path.Combine(tilesetdir, "SCE"));
-            foreach (var dir in sceloc.EnumerateDirectories())
+            foreach (var dir in sceloc.EnumerateDirectories().OrderBy(d => d.Name))
             {
                 this.SCE.Add(new Tileset(dir));
             }
