@@ -98,7 +98,9 @@ namespace SuperMetroidAutoRepointTool {
                 return 0;
             }
             // Otherwise, run in console mode methods
-            MainForm f = new MainForm();
+            // The window itself is not built (a Form needs a display): the handlers below use only MainForm's statics.
+            MainForm f = (MainForm)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(f);
             // We don't need to record the event that form was loaded.
             f.Form1_Load(null, null);
             MainForm.consoleout = true;
