@@ -13,11 +13,19 @@ public class RomTests
     /// </summary>
     public static int RunConsole(string word, string projectdir)
     {
+        string settings = MainForm.SettingsFile;
         MainForm.SettingsFile = Path.Combine(projectdir, "SMARTconfig.xml");
         File.WriteAllText(MainForm.SettingsFile, "<SMARTConfig><Projectdir>" + projectdir + "</Projectdir><Assembler /><SMILEexe /></SMARTConfig>");
-        MainForm.consoleout = false;
         MethodInfo main = typeof(MainForm).Assembly.GetType("SuperMetroidAutoRepointTool.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-        return (int)main.Invoke(null, new object[] { new[] { word } });
+        try
+        {
+            return (int)main.Invoke(null, new object[] { new[] { word } });
+        }
+        finally
+        {
+            MainForm.SettingsFile = settings;
+            MainForm.consoleout = false;
+        }
     }
 
     [Fact]
@@ -41,5 +49,60 @@ public class RomTests
         Assert.Equal(File.ReadAllBytes(Path.Combine(TestProject.Source, "Music", "00.bin")), File.ReadAllBytes(Path.Combine(dir, "Music", "00.bin")));
         Assert.Equal(File.ReadAllBytes(Path.Combine(TestProject.Source, "Tilesets", "SCE", "00", "tileset.gfx")), File.ReadAllBytes(Path.Combine(dir, "Tilesets", "SCE", "00", "tileset.gfx")));
         Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void UnknownWordPrintsUsageAndExits1()
+    {
+        string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "smart-" + Guid.NewGuid().ToString("N"))).FullName;
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try
+        {
+            Assert.Equal(1, RunConsole("frobnicate", dir));
+        }
+        finally
+        {
+            Console.SetOut(console);
+            Directory.Delete(dir, true);
+        }
+        Assert.Contains("Use parameter [export] or [import].", output.ToString());
+    }
+
+    [Fact]
+    public void DoorAsmIsReadToItsEndOrRefused()
+    {
+        byte[] image = TestProject.MakeImage();
+        Action<uint, byte[]> put = (snes, bytes) => bytes.CopyTo(image, new Address(snes).GetAddressPC());
+        // 8F:9000 LDA #$0001, RTS; entry 8F:9004 SEP #$20, LDA #$05, REP #$20, BRA 9000
+        put(0x8F9000, new byte[] { 0xA9, 0x01, 0x00, 0x60, 0xE2, 0x20, 0xA9, 0x05, 0xC2, 0x20, 0x80, 0xF4 });
+        put(0x8F9300, new byte[] { 0x20, 0x00, 0x93, 0x60 }); // JSR $9300: a fixed address the moved code can't keep
+        // Three doors to room 8F:91F8 whose code is at 9004, at 9200 (zeros: BRK) and at 9300.
+        foreach (uint door in new uint[] { 0x839100, 0x839110, 0x839120 })
+            put(door, new byte[] { 0xF8, 0x91, 0, 0, 0, 0, 0, 0, 0, 0x80, 0x04, 0x90 });
+        put(0x83911A, new byte[] { 0x00, 0x92 });
+        put(0x83912A, new byte[] { 0x00, 0x93 });
+        string file = Path.GetTempFileName();
+        File.WriteAllBytes(file, image);
+        MainForm.config = new SMARTConfig();
+        ROM rom = new ROM(file);
+        Door moved = new Door(rom, new Address(0x839100)), bad = new Door(rom, new Address(0x839110)), fixedcode = new Door(rom, new Address(0x839120));
+        rom.CloseROM();
+        File.Delete(file);
+        RoomGraph.errorlog.Clear();
+
+        Assert.Equal(new byte[] { 0xA9, 0x01, 0x00, 0x60, 0xE2, 0x20, 0xA9, 0x05, 0xC2, 0x20, 0x80, 0xF4 }, moved.doorASM.code);
+        Assert.Equal(4, moved.doorASM.startOffset);
+        moved.toroom = new Room();
+        moved.doorASM.address = new Address(0xA000, 0x8F);
+        byte[] data = new byte[12];
+        moved.GetROMdata(data, 0);
+        Assert.Equal(0xA004, ROM.ShortFromArray(data, 10)); // the door points at the entry inside the moved block
+
+        Assert.Null(bad.doorASM);
+        Assert.Equal(0, bad.doorcode.GetShortAddressSNESUnchecked()); // bad code: the pointer is dropped
+        Assert.Null(fixedcode.doorASM);
+        Assert.Equal(0x9300, fixedcode.doorcode.GetShortAddressSNES()); // too complex: kept where it is
     }
 }
