@@ -22,7 +22,7 @@ namespace SuperMetroidAutoRepointTool
 
         /// <summary>
         /// Reads a door routine in bank 8F by following its instructions (and the branches inside it) to RTS/RTL.
-        /// The code entered with 16-bit A and X/Y; the block kept runs from its lowest to its highest byte reached.
+        /// The routine is entered with 16-bit A and X/Y; the block kept runs from its lowest to its highest byte reached.
         /// </summary>
         public ASMrom(ROM rom, Address address) : base(address)
         {
