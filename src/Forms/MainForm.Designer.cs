@@ -139,6 +139,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.musicEditorToolStripMenuItem.Name = "musicEditorToolStripMenuItem";
             this.musicEditorToolStripMenuItem.Text = "Music Editor";
+            this.musicEditorToolStripMenuItem.Click += new System.EventHandler(this.MusicEditorToolStripMenuItem_Click);
             // 
             // importMusicToolStripMenuItem
             // 

@@ -183,6 +183,14 @@ namespace SuperMetroidAutoRepointTool
             gridProperties.Refresh();
         }
 
+        private void MusicEditorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The editor works on roomgraph's own collections: what it saves is what To XML and To ROM write.
+            Forms.MusicEditor editor = new Forms.MusicEditor();
+            editor.initData(roomgraph.musicCollections);
+            editor.Show();
+        }
+
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Close();

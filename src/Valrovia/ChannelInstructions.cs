@@ -507,4 +507,373 @@ namespace SuperMetroidAutoRepointTool.BGM
             return string.Format("Transpose {0} steps up", args[0]);
         }
     }
+
+    // An instruction shown by its type and its argument bytes.
+    public abstract class SimpleChannelInstruction : ChannelInstruction
+    {
+        public override String ToString()
+        {
+            return args.Length == 0 ? Type : string.Format("{0} {1}", Type, string.Join(", ", args));
+        }
+    }
+
+    // Any opcode without a class of its own.
+    class ComplexChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("An instruction that has no editor of its own. It is kept as it is.")]
+        public override String Type { get { return "Other instruction"; } }
+
+        public override String ToString()
+        {
+            return "Instruction " + Raw;
+        }
+    }
+
+    class ReturnOrLoopChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("End of the channel data: return from a subroutine, or end the song sheet.")]
+        public override String Type { get { return "Return"; } }
+    }
+
+    class SetLengthVolumeChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the length of the following notes. When it directly follows a length, it sets the note's sound length and volume instead.")]
+        public override String Type { get { return "Set note length or volume"; } }
+
+        [Category("Args")]
+        [Description("Note length (01-7F), or sound length and volume (high and low nibble) after a length.")]
+        [TypeConverter(typeof(TypeConverterHex))]
+        public byte Value
+        {
+            get { return op; }
+            set { op = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Length/volume {0:X2}", op);
+        }
+    }
+
+    class PlayNoteChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Play a note.")]
+        public override String Type { get { return "Play note"; } }
+
+        [Category("Args")]
+        [Description("Note to play.")]
+        [TypeConverter(typeof(TypeConverterNote))]
+        public byte Note
+        {
+            get { return op; }
+            set { op = value; }
+        }
+
+        public override String ToString()
+        {
+            return "Play " + TypeConverterNote.byteToNotes[op];
+        }
+    }
+
+    class HoldNoteChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Keep playing the current note for another length.")]
+        public override String Type { get { return "Hold note"; } }
+    }
+
+    class RestChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Play nothing for a length.")]
+        public override String Type { get { return "Rest"; } }
+    }
+
+    class SoundSourceChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Play a percussion note: the sound source (CA-DF) chosen by the opcode.")]
+        public override String Type { get { return "Play sound source"; } }
+
+        public override String ToString()
+        {
+            return string.Format("Play sound source {0}", op - 0xCA);
+        }
+    }
+
+    class PanChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the channel pan.")]
+        public override String Type { get { return "Set the channel pan."; } }
+
+        [Category("Args")]
+        [Description("Channel pan.")]
+        public byte Pan
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Pan {0}", args[0]);
+        }
+    }
+
+    class SlidePanChannelInstruction : PanChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set channel pan to slide over time to a target value.")]
+        public override String Type { get { return "Slide channel pan."; } }
+
+        [Category("Args")]
+        [Description("Channel pan.")]
+        public new byte Pan
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Time to transition over.")]
+        public byte Time
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Pan {0} over {1}", args[1], args[0]);
+        }
+    }
+
+    class VibratoOnChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set vibrato onset delay, rate, and extent. Affects the note's pitch.")]
+        public override String Type { get { return "Vibrato on"; } }
+
+        [Category("Args")]
+        [Description("Vibrato onset delay. Time to wait while playing a note to start vibrato.")]
+        public byte Delay
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Rate of vibrato.")]
+        public byte Rate
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Extent of vibrato. Maximum range for change to the note's pitch.")]
+        public byte Extent
+        {
+            get { return args[2]; }
+            set { args[2] = value; }
+        }
+    }
+
+    class VibratoOffChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Turn off vibrato.")]
+        public override String Type { get { return "Vibrato off"; } }
+    }
+
+    class SongVolumeChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the volume of the whole song.")]
+        public override String Type { get { return "Set the song volume."; } }
+
+        [Category("Args")]
+        [Description("Song volume.")]
+        public byte Volume
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Song volume {0}", args[0]);
+        }
+    }
+
+    class SlideSongVolumeChannelInstruction : SongVolumeChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set song volume to slide over time to a target value.")]
+        public override String Type { get { return "Slide song volume."; } }
+
+        [Category("Args")]
+        [Description("Song volume.")]
+        public new byte Volume
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Time to transition over.")]
+        public byte Time
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Song volume {0} over {1}", args[1], args[0]);
+        }
+    }
+
+    class SetSongSpeedChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the speed (tempo) of the song.")]
+        public override String Type { get { return "Set the song speed."; } }
+
+        [Category("Args")]
+        [Description("Song speed.")]
+        public byte Speed
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Song speed {0}", args[0]);
+        }
+    }
+
+    class SlideSongSpeedChannelInstruction : SetSongSpeedChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set song speed to slide over time to a target value.")]
+        public override String Type { get { return "Slide song speed."; } }
+
+        [Category("Args")]
+        [Description("Song speed.")]
+        public new byte Speed
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Time to transition over.")]
+        public byte Time
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Song speed {0} over {1}", args[1], args[0]);
+        }
+    }
+
+    class TransposeSongChannelInstruction : ChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Transpose the whole song the specified number of semitones.")]
+        public override String Type { get { return "Transpose the song up"; } }
+
+        [Category("Args")]
+        [Description("Number of semitones to transpose notes up")]
+        public byte Steps
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        public override String ToString()
+        {
+            return string.Format("Transpose song {0} steps up", args[0]);
+        }
+    }
+
+    class SetEchoSourceChannelsInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the channels that echo and the echo volume.")]
+        public override String Type { get { return "Echo on"; } }
+
+        [Category("Args")]
+        [Description("Channels that echo, one bit per channel.")]
+        [TypeConverter(typeof(TypeConverterHex))]
+        public byte Channels
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Echo volume left.")]
+        public byte Left
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Echo volume right.")]
+        public byte Right
+        {
+            get { return args[2]; }
+            set { args[2] = value; }
+        }
+    }
+
+    class DisableEchoChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Turn off echo.")]
+        public override String Type { get { return "Echo off"; } }
+    }
+
+    class SetEchoParametersChannelInstruction : SimpleChannelInstruction
+    {
+        [Category("Type")]
+        [Description("Set the echo delay, feedback and filter.")]
+        public override String Type { get { return "Echo parameters"; } }
+
+        [Category("Args")]
+        [Description("Echo delay.")]
+        public byte Delay
+        {
+            get { return args[0]; }
+            set { args[0] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Echo feedback.")]
+        public byte Feedback
+        {
+            get { return args[1]; }
+            set { args[1] = value; }
+        }
+
+        [Category("Args")]
+        [Description("Echo filter index.")]
+        public byte Filter
+        {
+            get { return args[2]; }
+            set { args[2] = value; }
+        }
+    }
 }
