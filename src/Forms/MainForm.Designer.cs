@@ -145,6 +145,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.importMusicToolStripMenuItem.Name = "importMusicToolStripMenuItem";
             this.importMusicToolStripMenuItem.Text = "Import MusicXML";
+            this.importMusicToolStripMenuItem.Click += new System.EventHandler(this.ImportMusicToolStripMenuItem_Click);
             // 
             // asmToolStripMenuItem
             // 

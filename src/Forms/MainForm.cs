@@ -191,6 +191,14 @@ namespace SuperMetroidAutoRepointTool
             editor.Show();
         }
 
+        private void ImportMusicToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The form asks for the MusicXML file when it loads and adds the new collection to roomgraph's list.
+            Forms.ImportMusicForm import = new Forms.ImportMusicForm();
+            import.initData(roomgraph.musicCollections);
+            import.ShowDialog();
+        }
+
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Close();
