@@ -93,6 +93,18 @@ public class MusicTests
             Assert.Equal(new[] { pan, note }, Enumerable.Range(0, raw.Length).Where(i => raw[i] != edited[i]));
             Assert.Equal(new byte[] { 0x05, 0x8A }, new[] { edited[pan], edited[note] });
 
+            // A song sheet's channel is chosen among the entry points, or none.
+            object songList = Field<object>(editor, "songList");
+            SongSheet sheet = ((List<Song>)songList.GetType().GetField("songs").GetValue(songList))[0].instructions[0].sheet;
+            PropertyDescriptor channel1 = TypeDescriptor.GetProperties(sheet)["Channel1"];
+            Assert.Equal(new[] { "None", "🎶5, §0, 🔊0", "🎶5, §0, 🔊1", "Subroutine 0" },
+                channel1.Converter.GetStandardValues(null).Cast<object>().Select(v => channel1.Converter.ConvertToString(v)));
+            channel1.SetValue(sheet, channel1.Converter.ConvertFrom("Subroutine 0"));
+            TypeDescriptor.GetProperties(sheet)["Channel0"].SetValue(sheet, channel1.Converter.ConvertFrom("None"));
+            Call(editor, "saveSegmentButton_Click");
+            Assert.Equal(new byte[] { 0x00, 0x00, (byte)((ChannelInstruction)rows[23]).address.GetAddressPC(), 0x58, 0x00, 0x00 },
+                list.BGM[0].getRawData().Skip(4 + 0x5832 - 0x5828).Take(6));
+
             // The instrument list is read and written back too.
             Field<ListBox>(editor, "segmentListBox").SelectedIndex = 1;
             Assert.Equal(2, Field<ListBox>(editor, "instrumentDefinitionListBox").Items.Count);
