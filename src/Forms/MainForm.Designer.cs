@@ -141,11 +141,13 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.musicEditorToolStripMenuItem.Name = "musicEditorToolStripMenuItem";
             this.musicEditorToolStripMenuItem.Text = "Music Editor";
+            this.musicEditorToolStripMenuItem.Click += new System.EventHandler(this.MusicEditorToolStripMenuItem_Click);
             // 
             // importMusicToolStripMenuItem
             // 
             this.importMusicToolStripMenuItem.Name = "importMusicToolStripMenuItem";
             this.importMusicToolStripMenuItem.Text = "Import MusicXML";
+            this.importMusicToolStripMenuItem.Click += new System.EventHandler(this.ImportMusicToolStripMenuItem_Click);
             // 
             // asmToolStripMenuItem
             // 

@@ -225,6 +225,22 @@ namespace SuperMetroidAutoRepointTool
             gridProperties.Refresh();
         }
 
+        private void MusicEditorToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The editor works on roomgraph's own collections: what it saves is what To XML and To ROM write.
+            Forms.MusicEditor editor = new Forms.MusicEditor();
+            editor.initData(roomgraph.musicCollections);
+            editor.Show();
+        }
+
+        private void ImportMusicToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The form asks for the MusicXML file when it loads and adds the new collection to roomgraph's list.
+            Forms.ImportMusicForm import = new Forms.ImportMusicForm();
+            import.initData(roomgraph.musicCollections);
+            import.ShowDialog();
+        }
+
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Close();
