@@ -200,12 +200,14 @@ namespace SuperMetroidAutoRepointTool
             this.treeRooms.Name = "treeRooms";
             this.treeRooms.TabIndex = 0;
             this.treeRooms.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.TreeRooms_AfterSelect);
+            this.treeRooms.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.TreeRooms_NodeMouseClick);
             // 
             // gridProperties
             // 
             this.gridProperties.Dock = System.Windows.Forms.DockStyle.Fill;
             this.gridProperties.Name = "gridProperties";
             this.gridProperties.TabIndex = 0;
+            this.gridProperties.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.GridProperties_PropertyValueChanged);
             // 
             // txtLog
             // 
@@ -226,36 +228,43 @@ namespace SuperMetroidAutoRepointTool
             this.btnMoveUp,
             this.btnMoveDown});
             this.contextMenu.Name = "contextMenu";
+            this.contextMenu.Opening += new System.ComponentModel.CancelEventHandler(this.ContextMenu_Opening);
             // 
             // btnAdd
             // 
             this.btnAdd.Name = "btnAdd";
             this.btnAdd.Text = "Add";
+            this.btnAdd.Click += new System.EventHandler(this.BtnAdd_Click);
             // 
             // btnCopy
             // 
             this.btnCopy.Name = "btnCopy";
             this.btnCopy.Text = "Copy";
+            this.btnCopy.Click += new System.EventHandler(this.BtnCopy_Click);
             // 
             // btnPaste
             // 
             this.btnPaste.Name = "btnPaste";
             this.btnPaste.Text = "Paste";
+            this.btnPaste.Click += new System.EventHandler(this.BtnPaste_Click);
             // 
             // btnRemove
             // 
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.Text = "Remove";
+            this.btnRemove.Click += new System.EventHandler(this.BtnRemove_Click);
             // 
             // btnMoveUp
             // 
             this.btnMoveUp.Name = "btnMoveUp";
             this.btnMoveUp.Text = "Move Up";
+            this.btnMoveUp.Click += new System.EventHandler(this.BtnMoveUp_Click);
             // 
             // btnMoveDown
             // 
             this.btnMoveDown.Name = "btnMoveDown";
             this.btnMoveDown.Text = "Move Down";
+            this.btnMoveDown.Click += new System.EventHandler(this.BtnMoveDown_Click);
             // 
             // MainForm
             // 

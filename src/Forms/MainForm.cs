@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -168,8 +171,39 @@ namespace SuperMetroidAutoRepointTool
             treeRooms.BeginUpdate();
             treeRooms.Nodes.Clear();
             foreach (Room room in roomgraph.rooms)
-                treeRooms.Nodes.Add(new TreeNode(room.ToString()) { Tag = room });
+            {
+                TreeNode roomnode = AddNode(treeRooms.Nodes, room.ToString(), room);
+                AddList(roomnode, "Doors", room.doorlist, room.doorlist.doors);
+                TreeNode statesnode = AddNode(roomnode.Nodes, "States", room.statelist);
+                for (int i = 0; i < room.statelist.states.Count; i++)
+                {
+                    StateContainer container = room.statelist.states[i];
+                    RoomState state = container.state;
+                    TreeNode statenode = AddNode(statesnode.Nodes, IsDefault(container) ? "Default State" : "State " + i, container);
+                    AddNode(statenode.Nodes, "Level Data", state.leveldata);
+                    AddList(statenode, "Enemies", state.enemylist, state.enemylist.enemies);
+                    AddList(statenode, "Enemy Types", state.enemytypes, state.enemytypes.enemies);
+                    AddList(statenode, "PLMs", state.plmlist, state.plmlist.PLMs);
+                    AddList(statenode, "FX1", state.FX1list, state.FX1list.list);
+                    AddNode(statenode.Nodes, "Scroll Data", state.scrolldata);
+                }
+                AddList(roomnode, "Saves", room.saverooms, room.saverooms.saves);
+            }
             treeRooms.EndUpdate();
+        }
+
+        private static TreeNode AddNode(TreeNodeCollection nodes, string text, object tag)
+        {
+            TreeNode node = new TreeNode(text) { Tag = tag };
+            nodes.Add(node);
+            return node;
+        }
+
+        private static void AddList(TreeNode parent, string text, object list, IEnumerable items)
+        {
+            TreeNode node = AddNode(parent.Nodes, text, list);
+            foreach (object item in items)
+                AddNode(node.Nodes, item.ToString(), item);
         }
 
         private void TreeRooms_AfterSelect(object sender, TreeViewEventArgs e)
@@ -177,10 +211,286 @@ namespace SuperMetroidAutoRepointTool
             gridProperties.SelectedObject = e.Node.Tag;
         }
 
+        /// <summary>
+        /// A right click selects the node, so that the context menu acts on it.
+        /// </summary>
+        private void TreeRooms_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            if (e.Button == MouseButtons.Right)
+                treeRooms.SelectedNode = e.Node;
+        }
+
+        /// <summary>
+        /// The selected node's object shows, names and hides the menu items; objects without a menu throw NotSupportedException.
+        /// </summary>
+        public void ContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            TreeNode node = treeRooms.SelectedNode;
+            if (node == null)
+            {
+                e.Cancel = true;
+                return;
+            }
+            foreach (ToolStripItem item in contextMenu.Items)
+                item.Enabled = true;
+            try
+            {
+                ((ROMObject)node.Tag).OpenMenu(contextMenu);
+            }
+            catch (NotSupportedException)
+            {
+                e.Cancel = true;
+            }
+        }
+
+        private object clipboard;
+        private Room clipboardRoom;
+
+        public void BtnAdd_Click(object sender, EventArgs e)
+        {
+            if (!Acts(btnAdd))
+                return;
+            TreeNode node = treeRooms.SelectedNode;
+            IList list = HolderOf(node);
+            Room room = RoomOf(node);
+            object item;
+            if (list == roomgraph.rooms)
+                item = new Room();
+            else if (list is List<Door>)
+                item = new Door() { toroom = room }; // leads back into its own room until its toroom is chosen
+            else if (list is List<StateContainer>)
+                item = new StateContainer();
+            else if (list is List<SaveRoom>)
+                item = new SaveRoom(room);
+            else
+                item = Activator.CreateInstance(ElementType(list));
+            Insert(node, list, item, new Room()); // new states are one screen, as a new room
+        }
+
+        public void BtnCopy_Click(object sender, EventArgs e)
+        {
+            if (!Acts(btnCopy))
+                return;
+            clipboard = treeRooms.SelectedNode.Tag;
+            clipboardRoom = RoomOf(treeRooms.SelectedNode);
+        }
+
+        public void BtnPaste_Click(object sender, EventArgs e)
+        {
+            TreeNode node = treeRooms.SelectedNode;
+            if (!Acts(btnPaste) || clipboard == null || clipboard.GetType() != ElementType(HolderOf(node)))
+                return;
+            object copy = Activator.CreateInstance(clipboard.GetType(), clipboard);
+            if (copy is StateContainer && IsDefault((StateContainer)copy))
+                ((StateContainer)copy).condition = new StateCondition(); // a room has one default state
+            Insert(node, HolderOf(node), copy, clipboardRoom);
+        }
+
+        public void BtnRemove_Click(object sender, EventArgs e)
+        {
+            if (!Acts(btnRemove))
+                return;
+            TreeNode node = treeRooms.SelectedNode;
+            IList list = HolderOf(node);
+            int i = IndexOf(list, node.Tag);
+            list.RemoveAt(i);
+            if (node.Tag is Door)
+                Unlink((Door)node.Tag);
+            if (node.Tag is Room)
+                ((Room)node.Tag).doorlist.doors.ForEach(Unlink);
+            RebuildTree(list.Count > 0 ? list[Math.Min(i, list.Count - 1)] : node.Parent?.Tag);
+        }
+
+        public void BtnMoveUp_Click(object sender, EventArgs e)
+        {
+            if (Acts(btnMoveUp))
+                Move(-1);
+        }
+
+        public void BtnMoveDown_Click(object sender, EventArgs e)
+        {
+            if (Acts(btnMoveDown))
+                Move(1);
+        }
+
+        /// <summary>
+        /// A width or height change resizes the room's level and scroll data; node texts follow renames.
+        /// </summary>
+        public void GridProperties_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        {
+            Room room = gridProperties.SelectedObject as Room;
+            string name = e.ChangedItem.PropertyDescriptor == null ? null : e.ChangedItem.PropertyDescriptor.Name;
+            if (room != null && name == "width")
+                room.ResizeRoom((Nibble)e.OldValue, room.height);
+            if (room != null && name == "height")
+                room.ResizeRoom(room.width, (Nibble)e.OldValue);
+            treeRooms.BeginUpdate();
+            RenameNodes(treeRooms.Nodes);
+            treeRooms.EndUpdate();
+        }
+
+        /// <summary>
+        /// Only the items that OpenMenu leaves visible and enabled act.
+        /// </summary>
+        private static bool Acts(ToolStripItem item)
+        {
+            return item.Available && item.Enabled;
+        }
+
+        private static bool IsDefault(StateContainer state)
+        {
+            return state.condition.testcode.GetShortAddressSNES() == 0xE5E6;
+        }
+
+        /// <summary>
+        /// The list that a list object (Doors, States, PLMs, ...) holds, or null for other objects.
+        /// </summary>
+        private static IList ListOf(object tag)
+        {
+            if (tag is DoorList) return ((DoorList)tag).doors;
+            if (tag is StateList) return ((StateList)tag).states;
+            if (tag is SaveList) return ((SaveList)tag).saves;
+            if (tag is EnemyList) return ((EnemyList)tag).enemies;
+            if (tag is EnemyTypes) return ((EnemyTypes)tag).enemies;
+            if (tag is PLMlist) return ((PLMlist)tag).PLMs;
+            if (tag is FX1List) return ((FX1List)tag).list;
+            return null;
+        }
+
+        /// <summary>
+        /// The list that the node's object is (a list node), or that holds it (rooms are held by roomgraph.rooms).
+        /// </summary>
+        private static IList HolderOf(TreeNode node)
+        {
+            return ListOf(node.Tag) ?? (node.Parent == null ? roomgraph.rooms : ListOf(node.Parent.Tag));
+        }
+
+        private static Type ElementType(IList list)
+        {
+            return list.GetType().GetGenericArguments()[0];
+        }
+
+        private static Room RoomOf(TreeNode node)
+        {
+            while (node.Parent != null)
+                node = node.Parent;
+            return (Room)node.Tag;
+        }
+
+        /// <summary>
+        /// The index of this very object: the objects' Equals compares contents.
+        /// </summary>
+        private static int IndexOf(IList list, object item)
+        {
+            for (int i = 0; i < list.Count; i++)
+                if (list[i] == item)
+                    return i;
+            return -1;
+        }
+
+        /// <summary>
+        /// Puts a new or pasted object before the selected one (so that the default state stays last), or at the end of a
+        /// selected list, fitted to the room it goes into; from is the room it was made for.
+        /// </summary>
+        private void Insert(TreeNode node, IList list, object item, Room from)
+        {
+            Room room = RoomOf(node);
+            if (item is Room)
+            {
+                Room newroom = (Room)item;
+                string stem = newroom.name.TrimEnd("0123456789 ".ToCharArray());
+                for (int n = 2; roomgraph.rooms.Exists(r => r.name == newroom.name); n++)
+                    newroom.name = stem + " " + n;
+                while (roomgraph.rooms.Exists(r => r.area == newroom.area && r.index == newroom.index))
+                    newroom.index++;
+                newroom.doorlist.doors.ForEach(d => d.fromroom = newroom);
+            }
+            if (item is Door)
+                ((Door)item).fromroom = room;
+            if (item is SaveRoom)
+                ((SaveRoom)item).thisroom = room;
+            if (item is StateContainer)
+                ((StateContainer)item).state.ResizeRoom(from.width, from.height, room.width, room.height);
+            list.Insert(list == ListOf(node.Tag) ? list.Count : IndexOf(list, node.Tag), item);
+            RebuildTree(item);
+        }
+
+        /// <summary>
+        /// Swaps the selected object with its neighbour; the default state stays last.
+        /// </summary>
+        private void Move(int step)
+        {
+            TreeNode node = treeRooms.SelectedNode;
+            IList list = HolderOf(node);
+            int i = IndexOf(list, node.Tag);
+            int j = i + step;
+            if (j < 0 || j >= list.Count || (list[j] is StateContainer && IsDefault((StateContainer)list[j])))
+                return;
+            list[i] = list[j];
+            list[j] = node.Tag;
+            RebuildTree(node.Tag);
+        }
+
+        /// <summary>
+        /// A removed door triggers no FX1 and enters no save room (which then picks a door itself).
+        /// </summary>
+        private static void Unlink(Door door)
+        {
+            foreach (Room room in roomgraph.rooms)
+            {
+                foreach (StateContainer state in room.statelist.states)
+                    state.state.FX1list.list.RemoveAll(fx => fx.fromdoor == door);
+                foreach (SaveRoom save in room.saverooms.saves)
+                    if (save.indoor == door)
+                        save.indoor = null;
+            }
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                yield return node;
+                foreach (TreeNode child in AllNodes(node.Nodes))
+                    yield return child;
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the tree after an edit, keeping open nodes open, and selects the node of select.
+        /// </summary>
+        private void RebuildTree(object select)
+        {
+            List<object> open = AllNodes(treeRooms.Nodes).Where(n => n.IsExpanded).Select(n => n.Tag).ToList();
+            RefreshTree();
+            foreach (TreeNode node in AllNodes(treeRooms.Nodes).ToList())
+            {
+                if (open.Exists(tag => tag == node.Tag))
+                    node.Expand();
+                if (node.Tag == select)
+                    treeRooms.SelectedNode = node;
+            }
+            gridProperties.SelectedObject = treeRooms.SelectedNode == null ? null : treeRooms.SelectedNode.Tag;
+        }
+
+        /// <summary>
+        /// Rooms and the elements of lists show their own names.
+        /// </summary>
+        private static void RenameNodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if ((node.Parent == null || ListOf(node.Parent.Tag) != null) && !(node.Tag is StateContainer) && node.Text != node.Tag.ToString())
+                    node.Text = node.Tag.ToString();
+                RenameNodes(node.Nodes);
+            }
+        }
+
         private void HexToolStripMenuItem_Click(object sender, EventArgs e)
         {
             HEX = hexToolStripMenuItem.Checked;
             gridProperties.Refresh();
+            RenameNodes(treeRooms.Nodes);
         }
 
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)

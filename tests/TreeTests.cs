@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using SuperMetroidAutoRepointTool;
+using Xunit;
+
+public class TreeTests
+{
+    // Two rooms: A (1x1) with two PLMs and a door to B (2x1), whose FX1 and save room point at that door.
+    private static RoomGraph SmallGraph(out Room a, out Room b, out Door door)
+    {
+        RoomGraph graph = (RoomGraph)FormatterServices.GetUninitializedObject(typeof(RoomGraph));
+        a = new Room() { name = "A" };
+        b = new Room() { name = "B", index = 1, width = 2 };
+        b.ResizeRoom(1, 1);
+        door = new Door() { fromroom = a, toroom = b };
+        a.doorlist.doors.Add(door);
+        a.statelist.states[0].state.plmlist.PLMs.AddRange(new[] { new PLM() { type = 1 }, new PLM() { type = 2 } });
+        b.statelist.states[0].state.FX1list.list.Insert(0, new FX1Data() { fromdoor = door }); // before the default FX1
+        b.saverooms.saves.Add(new SaveRoom(b) { indoor = door });
+        graph.rooms = new List<Room> { a, b };
+        return graph;
+    }
+
+    // Right-click on the node of tag, then the menu item; false when the menu did not open.
+    private static bool Click(MainForm form, object tag, ToolStripMenuItem item)
+    {
+        form.treeRooms.SelectedNode = Nodes(form.treeRooms.Nodes).First(n => n.Tag == tag);
+        CancelEventArgs opening = new CancelEventArgs();
+        form.ContextMenu_Opening(form.contextMenu, opening);
+        if (!opening.Cancel)
+            item.PerformClick();
+        return !opening.Cancel;
+    }
+
+    private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+    {
+        return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+    }
+
+    [Fact]
+    public void ContextMenuEditsReachRoomGraph()
+    {
+        using (MainForm form = new MainForm())
+        {
+            MainForm.roomgraph = SmallGraph(out Room a, out Room b, out Door door);
+            form.Show();
+            form.RefreshTree();
+            Assert.Equal(new[] { "Door to B" }, form.treeRooms.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            // Add a room: a new name and a free index; add a door: it belongs to its room.
+            Click(form, a, form.btnAdd);
+            Room added = MainForm.roomgraph.rooms[0];
+            Assert.Equal(3, MainForm.roomgraph.rooms.Count);
+            Assert.Equal("NEW ROOM 1", added.name);
+            Assert.Equal(2, added.index);
+            Assert.Same(added, form.treeRooms.SelectedNode.Tag);
+            Click(form, a.doorlist, form.btnAdd);
+            Assert.Equal(2, a.doorlist.doors.Count);
+            Assert.Same(a, a.doorlist.doors[1].fromroom);
+            Assert.Same(a, a.doorlist.doors[1].toroom);
+
+            // Copy A's default state, paste into B: a second state before B's default, resized to B's 2x1.
+            StateContainer source = a.statelist.states[0];
+            Click(form, source, form.btnCopy);
+            Assert.False(Click(form, b.statelist, form.btnPaste)); // the state list has no menu
+            Click(form, b.statelist.states[0], form.btnPaste);
+            Assert.Equal(2, b.statelist.states.Count);
+            StateContainer pasted = b.statelist.states[0];
+            Assert.NotSame(source.state.plmlist, pasted.state.plmlist);
+            Assert.Equal(2, pasted.state.plmlist.PLMs.Count);
+            Assert.Equal(0xE612, pasted.condition.testcode.GetShortAddressSNES());
+            Assert.Equal(2, pasted.state.scrolldata.data.Length);
+
+            // The default state stays last: its Remove is disabled and does nothing; nothing moves below it.
+            Click(form, b.statelist.states[1], form.btnRemove);
+            Click(form, pasted, form.btnMoveDown);
+            Assert.Same(pasted, b.statelist.states[0]);
+
+            // Move a PLM up, in the pasted state only.
+            PLM second = pasted.state.plmlist.PLMs[1];
+            Click(form, second, form.btnMoveUp);
+            Assert.Equal(new ushort[] { 2, 1 }, pasted.state.plmlist.PLMs.Select(p => p.type));
+            Assert.Equal(new ushort[] { 1, 2 }, source.state.plmlist.PLMs.Select(p => p.type));
+            Assert.Equal("PLMs", form.treeRooms.SelectedNode.Parent.Text);
+
+            // Remove the door to B: B's FX1 for it goes, its save room picks another door.
+            Click(form, door, form.btnRemove);
+            Assert.DoesNotContain(door, a.doorlist.doors);
+            Assert.Equal(new[] { "Default FX1" }, b.statelist.states[1].state.FX1list.list.Select(f => f.ToString()));
+            Assert.Null(b.saverooms.saves[0].indoor);
+            Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
+
+            // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
+            form.gridProperties.SelectedObject = a;
+            GridItem root = form.gridProperties.SelectedGridItem;
+            while (root.Parent != null)
+                root = root.Parent;
+            GridItem width = Items(root).First(g => g.PropertyDescriptor?.Name == "width");
+            a.width = 3;
+            a.name = "C";
+            form.GridProperties_PropertyValueChanged(form.gridProperties, new PropertyValueChangedEventArgs(width, (Nibble)1));
+            Assert.Equal(3, source.state.scrolldata.data.Length);
+            Assert.Contains(Nodes(form.treeRooms.Nodes), n => n.Text == "Door to C");
+        }
+    }
+
+    private static IEnumerable<GridItem> Items(GridItem item)
+    {
+        return item.GridItems.Cast<GridItem>().SelectMany(g => new[] { g }.Concat(Items(g)));
+    }
+
+    // The context that a PropertyGrid gives a converter: the object and the property.
+    private class Context : ITypeDescriptorContext
+    {
+        public Context(object instance, string name)
+        {
+            Instance = instance;
+            PropertyDescriptor = TypeDescriptor.GetProperties(instance)[name];
+        }
+        public object Instance { get; }
+        public PropertyDescriptor PropertyDescriptor { get; }
+        public IContainer Container => null;
+        public object GetService(Type serviceType) => null;
+        public bool OnComponentChanging() => true;
+        public void OnComponentChanged() { }
+    }
+
+    private static void Refused(object owner, string name, string text)
+    {
+        Context context = new Context(owner, name);
+        Assert.ThrowsAny<Exception>(() => context.PropertyDescriptor.Converter.ConvertFromString(context, text));
+    }
+
+    [Fact]
+    public void HexPropertiesReadBackWhatTheyShow()
+    {
+        Room room = new Room() { x = 200, width = 10 };
+        Door door = new Door();
+        StateContainer state = new StateContainer();
+        var cases = new (object owner, string name, string hex, string dec)[]
+        {
+            (room, "x", "0xC8", "200"), (room, "width", "0xA", "10"), (door, "distance", "0x8000", "32768"),
+            (state.state, "layer1_2", "0x91D3", "37331"),
+        };
+        bool hex = MainForm.HEX;
+        try
+        {
+            foreach (bool mode in new[] { true, false })
+            {
+                MainForm.HEX = mode;
+                foreach (var c in cases)
+                {
+                    Context context = new Context(c.owner, c.name);
+                    TypeConverter converter = context.PropertyDescriptor.Converter;
+                    object value = context.PropertyDescriptor.GetValue(c.owner);
+                    string shown = converter.ConvertToString(context, value);
+                    Assert.Equal(mode ? c.hex : c.dec, shown);
+                    Assert.Equal(value, converter.ConvertFromString(context, shown));
+                }
+                Refused(room, "x", "0xZZ");
+                Refused(room, "x", "0x1C8");
+                Refused(room, "width", "0x10");
+            }
+            MainForm.HEX = false;
+            Refused(room, "x", "C8");
+        }
+        finally
+        {
+            MainForm.HEX = hex;
+        }
+    }
+}
