@@ -95,22 +95,14 @@ public class TreeTests
             Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
 
             // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
+            source.state.scrolldata.data[0] = 5;
             form.gridProperties.SelectedObject = a;
-            GridItem root = form.gridProperties.SelectedGridItem;
-            while (root.Parent != null)
-                root = root.Parent;
-            GridItem width = Items(root).First(g => g.PropertyDescriptor?.Name == "width");
             a.width = 3;
             a.name = "C";
-            form.GridProperties_PropertyValueChanged(form.gridProperties, new PropertyValueChangedEventArgs(width, (Nibble)1));
-            Assert.Equal(3, source.state.scrolldata.data.Length);
+            form.GridProperties_PropertyValueChanged(form.gridProperties, new PropertyValueChangedEventArgs(form.gridProperties.SelectedGridItem, a.width));
+            Assert.Equal(new byte[] { 5, 0, 0 }, source.state.scrolldata.data);
             Assert.Contains(Nodes(form.treeRooms.Nodes), n => n.Text == "Door to C");
         }
-    }
-
-    private static IEnumerable<GridItem> Items(GridItem item)
-    {
-        return item.GridItems.Cast<GridItem>().SelectMany(g => new[] { g }.Concat(Items(g)));
     }
 
     // The context that a PropertyGrid gives a converter: the object and the property.

@@ -200,7 +200,7 @@ namespace SuperMetroidAutoRepointTool
             this.treeRooms.Name = "treeRooms";
             this.treeRooms.TabIndex = 0;
             this.treeRooms.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.TreeRooms_AfterSelect);
-            this.treeRooms.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.TreeRooms_NodeMouseClick);
+            this.treeRooms.MouseDown += new System.Windows.Forms.MouseEventHandler(this.TreeRooms_MouseDown);
             // 
             // gridProperties
             // 
@@ -208,6 +208,7 @@ namespace SuperMetroidAutoRepointTool
             this.gridProperties.Name = "gridProperties";
             this.gridProperties.TabIndex = 0;
             this.gridProperties.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.GridProperties_PropertyValueChanged);
+            this.gridProperties.SelectedObjectsChanged += new System.EventHandler(this.GridProperties_SelectedObjectsChanged);
             // 
             // txtLog
             // 

@@ -212,12 +212,13 @@ namespace SuperMetroidAutoRepointTool
         }
 
         /// <summary>
-        /// A right click selects the node, so that the context menu acts on it.
+        /// A right click selects the node before the context menu opens, so that the menu acts on it.
         /// </summary>
-        private void TreeRooms_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        private void TreeRooms_MouseDown(object sender, MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Right)
-                treeRooms.SelectedNode = e.Node;
+            TreeNode node = treeRooms.GetNodeAt(e.Location);
+            if (e.Button == MouseButtons.Right && node != null)
+                treeRooms.SelectedNode = node;
         }
 
         /// <summary>
@@ -313,17 +314,32 @@ namespace SuperMetroidAutoRepointTool
                 Move(1);
         }
 
+        private byte shownWidth, shownHeight;
+
+        /// <summary>
+        /// Keeps the size of the room shown: Mono's PropertyValueChangedEventArgs.OldValue holds the new value.
+        /// </summary>
+        private void GridProperties_SelectedObjectsChanged(object sender, EventArgs e)
+        {
+            Room room = gridProperties.SelectedObject as Room;
+            if (room != null)
+            {
+                shownWidth = room.width;
+                shownHeight = room.height;
+            }
+        }
+
         /// <summary>
         /// A width or height change resizes the room's level and scroll data; node texts follow renames.
         /// </summary>
         public void GridProperties_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
             Room room = gridProperties.SelectedObject as Room;
-            string name = e.ChangedItem.PropertyDescriptor == null ? null : e.ChangedItem.PropertyDescriptor.Name;
-            if (room != null && name == "width")
-                room.ResizeRoom((Nibble)e.OldValue, room.height);
-            if (room != null && name == "height")
-                room.ResizeRoom(room.width, (Nibble)e.OldValue);
+            if (room != null && (room.width != shownWidth || room.height != shownHeight))
+            {
+                room.ResizeRoom(shownWidth, shownHeight);
+                GridProperties_SelectedObjectsChanged(s, e);
+            }
             treeRooms.BeginUpdate();
             RenameNodes(treeRooms.Nodes);
             treeRooms.EndUpdate();
