@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -44,13 +45,13 @@ namespace SuperMetroidAutoRepointTool.Demo
             var folderSet = new[] { "Default", "Unlockable" };
             foreach (var folder in folderSet)
             {
-                var demoFolders = Directory.EnumerateDirectories(Path.Combine(demosDir, folder));
+                var demoFolders = Directory.EnumerateDirectories(Path.Combine(demosDir, folder)).OrderBy(d => d, System.StringComparer.Ordinal); // in the order exportToXML numbered them
                 foreach (var demoFolder in demoFolders)
                 {
                     // We want to load all demos into a single list.
                     var movieData = new DemoMovieDataCollection();
                     var roomData = new DemoRoomDataCollection();
-                    var xmlDemos = Directory.EnumerateFiles(demoFolder);
+                    var xmlDemos = Directory.EnumerateFiles(demoFolder).OrderBy(f => f, System.StringComparer.Ordinal);
                     foreach (var xmlDemo in xmlDemos)
                     {
                         var demoMovieData = new XmlDocument();

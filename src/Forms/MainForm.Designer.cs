@@ -154,6 +154,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.titleDemosToolStripMenuItem.Name = "titleDemosToolStripMenuItem";
             this.titleDemosToolStripMenuItem.Text = "Title Demos";
+            this.titleDemosToolStripMenuItem.Click += new System.EventHandler(this.TitleDemosToolStripMenuItem_Click);
             // 
             // viewToolStripMenuItem
             // 

@@ -187,5 +187,11 @@ namespace SuperMetroidAutoRepointTool
         {
             Close();
         }
+
+        private void TitleDemosToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The editor changes roomgraph.titleDemos in place: To XML and To ROM write what it leaves.
+            new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this);
+        }
     }
 }

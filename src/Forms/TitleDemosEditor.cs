@@ -203,7 +203,7 @@ namespace SuperMetroidAutoRepointTool.Forms
                 demoListBox.Items[k] = formatDemo(i, k);
             }
 
-            demoCollectionListBox.SelectedIndex = i == 0 ? 0 : i - 1;
+            demoListBox.SelectedIndex = j - 1;
         }
 
         private void copyDemoButton_Click(object sender, EventArgs e)
@@ -501,6 +501,7 @@ namespace SuperMetroidAutoRepointTool.Forms
                     if (demoRoomData.Room == value)
                         return;
                     demoRoomData.Room = value;
+                    TypeConverterDoorForDialog.targetRoom = value; // the door choices follow the new room
                     demoRoomData.Door = Room.doorlist.doors.Select((Door door) => door.toroom.doorlist.doors.FirstOrDefault((Door otherDoor) => (otherDoor.toroom == Room))).Where((Door door) => door != null).First();
                 }
             }
