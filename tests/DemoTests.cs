@@ -12,8 +12,14 @@ using SuperMetroidAutoRepointTool.Demo;
 using SuperMetroidAutoRepointTool.Forms;
 using Xunit;
 
-public class DemoTests
+public class DemoTests : IDisposable
 {
+    // The tests load their own small set into MainForm.roomgraph; leave none behind for other tests.
+    public void Dispose()
+    {
+        MainForm.roomgraph = null;
+    }
+
     // Two rooms of area 0 (index 0 and 1), each with one door into the other.
     static Room[] MakeRooms()
     {
