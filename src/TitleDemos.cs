@@ -87,6 +87,9 @@ namespace SuperMetroidAutoRepointTool.Demo
 
         public void exportToXML(string demosDir)
         {
+            foreach (var folder in new[] { "Default", "Unlockable" }) // demos deleted or moved since the last export must not load again
+                if (Directory.Exists(Path.Combine(demosDir, folder)))
+                    Directory.Delete(Path.Combine(demosDir, folder), true);
             Directory.CreateDirectory(Path.Combine(demosDir, "Default"));
             Directory.CreateDirectory(Path.Combine(demosDir, "Unlockable"));
             for (int i = 0; i < demoRoomData.demoRoomDataCollectionList.Count; i++)

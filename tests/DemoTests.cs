@@ -177,13 +177,18 @@ public class DemoTests : IDisposable
             grid.SelectedObject.GetType().GetProperty("Room").SetValue(grid.SelectedObject, rooms[0]);
             Assert.Equal(new[] { rooms[1].doorlist.doors[0] }, new TypeConverterDoorForDialog().GetStandardValues().Cast<Door>());
             Assert.Same(rooms[1].doorlist.doors[0], room.Door);
+
+            // Delete the first demo of the first collection.
+            collections.SelectedIndex = 0;
+            list.SelectedIndex = 0;
+            Click(editor, "deleteDemoButton_Click");
         }
 
-        // To XML writes what the editor left, and From XML reads it back in that order.
-        demos.exportToXML(Path.Combine(dir, "Out"));
-        TitleDemos back = new TitleDemos(Path.Combine(dir, "Out"), rooms);
+        // To XML writes what the editor left over the project it was loaded from, and From XML reads just that back.
+        demos.exportToXML(Path.Combine(dir, "Demos"));
+        TitleDemos back = new TitleDemos(Path.Combine(dir, "Demos"), rooms);
         Assert.Equal(2, back.numCollections);
-        Assert.Equal(new ushort[] { 0x20, 0x10 }, back.demoRoomData.demoRoomDataCollectionList[0].demoRoomDataList.Select(d => d.Frames));
+        Assert.Equal(0x10, back.demoRoomData.demoRoomDataCollectionList[0].demoRoomDataList.Single().Frames);
         Assert.Equal(5, back.demoRoomData.demoRoomDataCollectionList[1].demoRoomDataList.Single().Frames);
         Directory.Delete(dir, true);
     }
