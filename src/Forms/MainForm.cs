@@ -87,6 +87,9 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
+                foreach (string folder in new[] { "Rooms", "Tilesets", "Music" }) // what was removed since the last write must not load again
+                    if (Directory.Exists(ProjectPath(folder)))
+                        Directory.Delete(ProjectPath(folder), true);
                 string roomdir = ProjectPath("Rooms");
                 Directory.CreateDirectory(roomdir);
                 foreach (Room room in roomgraph.rooms)
@@ -570,6 +573,12 @@ namespace SuperMetroidAutoRepointTool
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        private void TitleDemosToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The editor changes roomgraph.titleDemos in place: To XML and To ROM write what it leaves.
+            new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this);
         }
     }
 }
