@@ -124,6 +124,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             this.settingsToolStripMenuItem.Name = "settingsToolStripMenuItem";
             this.settingsToolStripMenuItem.Text = "Settings";
+            this.settingsToolStripMenuItem.Click += new System.EventHandler(this.SettingsToolStripMenuItem_Click);
             // 
             // tilesetGraphicsToolStripMenuItem
             // 

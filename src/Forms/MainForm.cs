@@ -59,6 +59,17 @@ namespace SuperMetroidAutoRepointTool
             return Path.Combine(config.Projectdir, folder);
         }
 
+        private void SettingsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ConfigForm form = new ConfigForm(config);
+            if (form.ShowDialog(this) == DialogResult.OK)
+            {
+                config = form.config;
+                // saves the settings file and <Projectdir>/config.xml
+                MainForm_FormClosing(null, null);
+            }
+        }
+
         public void FromROMToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
