@@ -218,7 +218,7 @@ namespace SuperMetroidAutoRepointTool
                             for (int i = 0; i < 2; i++)
                             {
                                 num = row.Cells[i].Value.ToString();
-                                if (MainForm.HEX && num.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                                if (num.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                                 {
                                     num = num.Substring(2);
                                 }
@@ -295,7 +295,7 @@ namespace SuperMetroidAutoRepointTool
             {
                 try
                 {
-                    StreamWriter stream = new StreamWriter(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files\\Data\\mdb.txt"), false);
+                    StreamWriter stream = new StreamWriter(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files/Data/mdb.txt"), false);
                     stream.Write(original_MDB);
                     stream.Close();
                 }
@@ -306,7 +306,7 @@ namespace SuperMetroidAutoRepointTool
                 }
                 try
                 {
-                    StreamWriter stream = new StreamWriter(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files\\Data\\level_entries.txt"), false);
+                    StreamWriter stream = new StreamWriter(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files/Data/level_entries.txt"), false);
                     stream.Write(original_level);
                     stream.Close();
                 }
@@ -346,7 +346,7 @@ namespace SuperMetroidAutoRepointTool
             for (int i = 0; i < 2; i++)
             {
                 num = view.Rows[e.RowIndex].Cells[i].Value.ToString();
-                if (MainForm.HEX && num.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
+                if (num.StartsWith("0x", StringComparison.OrdinalIgnoreCase))
                 {
                     num = num.Substring(2);
                 }
