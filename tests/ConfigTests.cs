@@ -124,6 +124,33 @@ public class ConfigTests
     }
 
     [Fact]
+    public void ResetProjectConfigDropsRangesSetBefore()
+    {
+        string dir = TempDir();
+        try
+        {
+            SMARTConfig config = new SMARTConfig { Projectdir = dir };
+            config.projectConfig = new ProjectConfig(dir);
+            config.projectConfig.asmusedspace.AddInterval(new Address(0xC08000), new Address(0xC0FFFF));
+            config.projectConfig.roomspace.AddInterval(new Address(0x8F9194), new Address(0x8F91F7));
+            using (ConfigForm form = new ConfigForm(config))
+            {
+                using (WhenShown<MessageBoxInstance>(m => m.AcceptButton.PerformClick()))
+                    typeof(ConfigForm).GetMethod("button2_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(form, new object[] { null, EventArgs.Empty });
+
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+                Assert.True(form.config.projectConfig.asmusedspace.IsEmpty());
+                Assert.Equal(new ProjectConfig(dir).roomspace, form.config.projectConfig.roomspace);
+            }
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
     public void RestoreMDBWritesSMILEDataFiles()
     {
         string dir = TempDir();

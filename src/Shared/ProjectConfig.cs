@@ -51,6 +51,16 @@ namespace SuperMetroidAutoRepointTool
             patchQuickmet = true;
             saveNames = true;
             levelBufferAmount = 200;
+            // start from empty ranges, or a reset would keep the ranges set before
+            roomspace = new Interval<Address>();
+            enemyspace = new Interval<Address>();
+            enemytypespace = new Interval<Address>();
+            fx_doorsspace = new Interval<Address>();
+            roomnamespace = new Interval<Address>();
+            leveldataspace = new Interval<Address>();
+            mapdataspace = new Interval<Address>();
+            demomoviespace = new Interval<Address>();
+            asmusedspace = new Interval<Address>();
             roomspace.AddInterval(new Address(0x8000, 0x8F), new Address(0x9193, 0x8F));
             roomspace.AddInterval(new Address(0x91F8, 0x8F), new Address(0xB769, 0x8F));
             roomspace.AddInterval(new Address(0xB971, 0x8F), new Address(0xBA36, 0x8F));
