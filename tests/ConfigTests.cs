@@ -43,6 +43,7 @@ public class ConfigTests
         string dir = TempDir();
         string project = Path.Combine(dir, "project");
         string rom = Path.Combine(dir, "roms", "test.sfc");
+        string settings = MainForm.SettingsFile;
         MainForm.SettingsFile = Path.Combine(dir, "SMARTconfig.xml");
         bool hex = MainForm.HEX;
         MainForm.HEX = false;
@@ -56,7 +57,7 @@ public class ConfigTests
                 MainForm.config.projectConfig = new ProjectConfig(project);
                 MainForm.config.projectConfig.ROMfile = rom;
 
-                // The user types a room range without "0x"; the other rows stay as the dialog filled them.
+                // Hex display off: the user types a room range without "0x"; the other rows stay as the dialog filled them.
                 string refused = null;
                 using (WhenShown<MessageBoxInstance>(m => { refused = m.Controls.OfType<Label>().First().Text; m.Close(); }))
                 using (WhenShown<ConfigForm>(f =>
@@ -90,7 +91,7 @@ public class ConfigTests
         finally
         {
             MainForm.HEX = hex;
-            MainForm.SettingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SMARTconfig.xml");
+            MainForm.SettingsFile = settings;
             Directory.Delete(dir, true);
         }
     }
