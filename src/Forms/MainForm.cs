@@ -33,7 +33,14 @@ namespace SuperMetroidAutoRepointTool
 
         private void AsmToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            new Forms.ASMForm().Show();
+            try
+            {
+                new Forms.ASMForm().Show();
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not open the ASM form.", ex);
+            }
         }
 
         public void Form1_Load(object sender, EventArgs e)
@@ -568,17 +575,31 @@ namespace SuperMetroidAutoRepointTool
         private void MusicEditorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The editor works on roomgraph's own collections: what it saves is what To XML and To ROM write.
-            Forms.MusicEditor editor = new Forms.MusicEditor();
-            editor.initData(roomgraph.musicCollections);
-            editor.Show();
+            try
+            {
+                Forms.MusicEditor editor = new Forms.MusicEditor();
+                editor.initData(roomgraph.musicCollections);
+                editor.Show();
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not open the music editor.", ex);
+            }
         }
 
         private void ImportMusicToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The form asks for the MusicXML file when it loads and adds the new collection to roomgraph's list.
-            Forms.ImportMusicForm import = new Forms.ImportMusicForm();
-            import.initData(roomgraph.musicCollections);
-            import.ShowDialog();
+            try
+            {
+                Forms.ImportMusicForm import = new Forms.ImportMusicForm();
+                import.initData(roomgraph.musicCollections);
+                import.ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not import the music.", ex);
+            }
         }
 
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
@@ -589,7 +610,14 @@ namespace SuperMetroidAutoRepointTool
         private void TitleDemosToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The editor changes roomgraph.titleDemos in place: To XML and To ROM write what it leaves.
-            new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this);
+            try
+            {
+                new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this);
+            }
+            catch (Exception ex)
+            {
+                Logger.error("Could not open the title demos editor.", ex);
+            }
         }
     }
 }
