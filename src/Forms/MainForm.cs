@@ -33,14 +33,7 @@ namespace SuperMetroidAutoRepointTool
 
         private void AsmToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            try
-            {
-                new Forms.ASMForm().Show();
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not open the ASM form.", ex);
-            }
+            Open("Could not open the ASM form.", () => new Forms.ASMForm().Show());
         }
 
         public void Form1_Load(object sender, EventArgs e)
@@ -67,6 +60,21 @@ namespace SuperMetroidAutoRepointTool
             root.AppendChild(doc.CreateElement("SMILEexe")).InnerText = config.SMILEexe;
             doc.Save(SettingsFile);
             config.projectConfig.SaveConfig(config.Projectdir);
+        }
+
+        /// <summary>
+        /// Opens a tool window; what keeps it from opening goes to the log.
+        /// </summary>
+        private static void Open(string failure, Action open)
+        {
+            try
+            {
+                open();
+            }
+            catch (Exception ex)
+            {
+                Logger.error(failure, ex);
+            }
         }
 
         private string ProjectPath(string folder)
@@ -148,29 +156,18 @@ namespace SuperMetroidAutoRepointTool
 
         private void TilesetGraphicsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            try
+            Open("Could not show the tileset.", () =>
             {
                 // The selected room state's tileset, or the first SCE tileset
                 object selected = treeRooms.SelectedNode?.Tag;
                 RoomState state = selected as RoomState ?? (selected as StateContainer)?.state;
                 new Forms.GFXTestForm(roomgraph.tilesets.SCE[state?.GFXset ?? 0]).Show();
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not show the tileset.", ex);
-            }
+            });
         }
 
         private void TilesetOrderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            try
-            {
-                new Forms.TilesetOrderEditor(roomgraph.tilesets, roomgraph.rooms).Show();
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not open the tileset order editor.", ex);
-            }
+            Open("Could not open the tileset order editor.", () => new Forms.TilesetOrderEditor(roomgraph.tilesets, roomgraph.rooms).Show());
         }
 
         public void FromXMLToolStripMenuItem_Click(object sender, EventArgs e)
@@ -207,11 +204,11 @@ namespace SuperMetroidAutoRepointTool
                     roomgraph.SaveRoomNames(rom);
                 if (config.SMILEexe != "")
                 {
-                    string data = Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files", "Data");
-                    roomgraph.SaveRoomEntries(Path.Combine(data, "mdb.txt"));
-                    roomgraph.SaveDataEntries(Path.Combine(data, "level_entries.txt"), project.leveldataspace.GetEnd());
+                    string files = Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files");
+                    roomgraph.SaveRoomEntries(Path.Combine(files, "Data", "mdb.txt"));
+                    roomgraph.SaveDataEntries(Path.Combine(files, "Data", "level_entries.txt"), project.leveldataspace.GetEnd());
                     if (project.patchQuickmet)
-                        roomgraph.tilesets.PatchQuickmet(Path.Combine(Path.GetDirectoryName(config.SMILEexe), "Files", "quickmet.exe"));
+                        roomgraph.tilesets.PatchQuickmet(Path.Combine(files, "quickmet.exe"));
                 }
                 asm?.ASM.ForEach(file => file.SaveToRom(rom));
                 rom.SaveROM(project.ROMfile);
@@ -575,31 +572,23 @@ namespace SuperMetroidAutoRepointTool
         private void MusicEditorToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The editor works on roomgraph's own collections: what it saves is what To XML and To ROM write.
-            try
+            Open("Could not open the music editor.", () =>
             {
                 Forms.MusicEditor editor = new Forms.MusicEditor();
                 editor.initData(roomgraph.musicCollections);
                 editor.Show();
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not open the music editor.", ex);
-            }
+            });
         }
 
         private void ImportMusicToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The form asks for the MusicXML file when it loads and adds the new collection to roomgraph's list.
-            try
+            Open("Could not import the music.", () =>
             {
                 Forms.ImportMusicForm import = new Forms.ImportMusicForm();
                 import.initData(roomgraph.musicCollections);
                 import.ShowDialog();
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not import the music.", ex);
-            }
+            });
         }
 
         private void ExitToolStripMenuItem_Click(object sender, EventArgs e)
@@ -610,14 +599,7 @@ namespace SuperMetroidAutoRepointTool
         private void TitleDemosToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The editor changes roomgraph.titleDemos in place: To XML and To ROM write what it leaves.
-            try
-            {
-                new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this);
-            }
-            catch (Exception ex)
-            {
-                Logger.error("Could not open the title demos editor.", ex);
-            }
+            Open("Could not open the title demos editor.", () => new Forms.TitleDemosEditor(roomgraph.titleDemos).ShowDialog(this));
         }
     }
 }
