@@ -9,12 +9,12 @@ using Xunit;
 public class RomTests
 {
     /// <summary>
-    /// Runs Program.Main as `SMART.exe word`, with the settings file written for the given project.
+    /// Runs Program.Main as `SMART.exe word`, with the settings file written for the given project (into its folder, or settingsdir).
     /// </summary>
-    public static int RunConsole(string word, string projectdir)
+    public static int RunConsole(string word, string projectdir, string settingsdir = null)
     {
         string settings = MainForm.SettingsFile;
-        MainForm.SettingsFile = Path.Combine(projectdir, "SMARTconfig.xml");
+        MainForm.SettingsFile = Path.Combine(settingsdir ?? projectdir, "SMARTconfig.xml");
         File.WriteAllText(MainForm.SettingsFile, "<SMARTConfig><Projectdir>" + projectdir + "</Projectdir><Assembler /><SMILEexe /></SMARTConfig>");
         MethodInfo main = typeof(MainForm).Assembly.GetType("SuperMetroidAutoRepointTool.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
         try
@@ -52,7 +52,7 @@ public class RomTests
     }
 
     [Fact]
-    public void UnknownWordPrintsUsageAndExits1()
+    public void UnknownWordExits1AndMissingProjectFolderIsMade()
     {
         string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "smart-" + Guid.NewGuid().ToString("N"))).FullName;
         StringWriter output = new StringWriter();
@@ -61,6 +61,9 @@ public class RomTests
         try
         {
             Assert.Equal(1, RunConsole("frobnicate", dir));
+            // a project folder that isn't there: made with its config.xml, the rooms' absence logged, no exception
+            Assert.Equal(0, RunConsole("import", Path.Combine(dir, "moved"), dir));
+            Assert.True(File.Exists(Path.Combine(dir, "moved", "config.xml")));
         }
         finally
         {
@@ -68,6 +71,8 @@ public class RomTests
             Directory.Delete(dir, true);
         }
         Assert.Contains("Use parameter [export] or [import].", output.ToString());
+        Assert.Contains("Could not read the project.", output.ToString());
+        Assert.DoesNotContain("Project Directory not set.", output.ToString());
     }
 
     [Fact]

@@ -39,15 +39,6 @@ namespace SuperMetroidAutoRepointTool
         public void Form1_Load(object sender, EventArgs e)
         {
             config = new SMARTConfig();
-            if (File.Exists(SettingsFile))
-            {
-                XmlDocument doc = new XmlDocument();
-                doc.Load(SettingsFile);
-                config.Projectdir = doc.DocumentElement["Projectdir"]?.InnerText ?? "";
-                config.Assembler = doc.DocumentElement["Assembler"]?.InnerText ?? "";
-                config.SMILEexe = doc.DocumentElement["SMILEexe"]?.InnerText ?? "";
-            }
-            config.projectConfig = new ProjectConfig(config.Projectdir);
         }
 
         public void MainForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -369,7 +369,8 @@ namespace SuperMetroidAutoRepointTool
             });
             configNode.AppendChild(childNode);
 
-            //save the document
+            //save the document, in a project folder made new if it is not there
+            Directory.CreateDirectory(projectpath);
             configDoc.Save(Path.Combine(projectpath, "config.xml"));
         }
     }

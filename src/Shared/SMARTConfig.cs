@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml;
 
 namespace SuperMetroidAutoRepointTool
 {
@@ -16,6 +17,15 @@ namespace SuperMetroidAutoRepointTool
         public SMARTConfig()
         {
             LoadDefaults();
+            // the saved settings first: the project config is that of their project folder
+            if (File.Exists(MainForm.SettingsFile))
+            {
+                XmlDocument doc = new XmlDocument();
+                doc.Load(MainForm.SettingsFile);
+                Projectdir = doc.DocumentElement["Projectdir"]?.InnerText ?? "";
+                Assembler = doc.DocumentElement["Assembler"]?.InnerText ?? "";
+                SMILEexe = doc.DocumentElement["SMILEexe"]?.InnerText ?? "";
+            }
             projectConfig = new ProjectConfig(Projectdir);
         }
 
