@@ -93,6 +93,8 @@ namespace SuperMetroidAutoRepointTool {
                 // Default GUI code
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                // As Windows Forms does: an exception that escapes an event handler is shown, and the program goes on
+                Application.ThreadException += (sender, e) => MessageBox.Show(e.Exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 form = new MainForm();
                 Application.Run(form);
                 return 0;
