@@ -114,6 +114,31 @@ public class MusicTests
     }
 
     [Fact]
+    public void EditorSavesSheetsOfOtherChannelsAndChannelDataRightAfterTheSong()
+    {
+        // Song plays sheet 5834 (channels 0, 1) then sheet 5844 (channel 0 only); its channel data follows it directly.
+        byte[] data = new byte[44];
+        new byte[] { 0x2A, 0x58, 0x34, 0x58, 0x44, 0x58, 0x00, 0x00, 0xA4, 0x00, 0xC9, 0x00, 0x30, 0x58, 0x32, 0x58 }.CopyTo(data, 0);
+        new byte[] { 0x30, 0x58 }.CopyTo(data, 28);
+        MusicCollection collection = new MusicCollection();
+        collection.dataSegments = new List<MusicCollectionSegment> { Segment(0x5828, data), Segment(0x0000, null) };
+        MusicCollectionList list = new MusicCollectionList();
+        list.BGM.Add(collection);
+        using (MusicEditor editor = new MusicEditor())
+        {
+            editor.initData(list);
+            editor.Show();
+            Call(editor, "saveSegmentButton_Click");
+            // Laid out as the editor saves: list, song, sheets, channel data.
+            byte[] saved = new byte[4 + 44];
+            new byte[] { 44, 0, 0x28, 0x58, 0x2A, 0x58, 0x30, 0x58, 0x40, 0x58, 0x00, 0x00, 0x50, 0x58, 0x52, 0x58 }.CopyTo(saved, 0);
+            new byte[] { 0x50, 0x58 }.CopyTo(saved, 4 + 24);
+            new byte[] { 0xA4, 0x00, 0xC9, 0x00 }.CopyTo(saved, 4 + 40);
+            Assert.Equal(saved, list.BGM[0].getRawData().Take(saved.Length));
+        }
+    }
+
+    [Fact]
     public void NoteNamesConvertToBytesAndBack()
     {
         TypeConverterNote converter = new TypeConverterNote();

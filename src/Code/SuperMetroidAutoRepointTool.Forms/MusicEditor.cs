@@ -163,7 +163,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
                     Interval<ARAMAddress> freeSpace = new Interval<ARAMAddress>(new ARAMAddress(segment.targetARAMaddress), new ARAMAddress((ushort)(segment.targetARAMaddress + segment.segmentLength - 1)));
                     freeSpace.RemoveInterval(new ARAMAddress(segment.targetARAMaddress), (ushort)(songList.getSize() - 1));
                     foreach (Song song in songList.songs) {
-                        freeSpace.RemoveInterval(song.songAddress, (uint)song.getSize());
+                        freeSpace.RemoveInterval(song.songAddress, (ushort)(song.getSize() - 1));
                         foreach (SongInstruction instruction in song.instructions) {
                             if (instruction.isPlay()) {
                                 freeSpace.RemoveInterval(instruction.sheet.address, (ushort)(instruction.sheet.getSize() - 1));
@@ -430,7 +430,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
             foreach (Song song in songList.songs) {
                 foreach (SongInstruction instruction in song.instructions) {
                     if (instruction.isPlay()) {
-                        SongSheet existingSheet = pureSongSheets.Find(sheet => sheet.sheets.Zip(instruction.sheet.sheets, (a, b) => a == b || a.address == b.address).All(v => v));
+                        SongSheet existingSheet = pureSongSheets.Find(sheet => sheet.sheets.Zip(instruction.sheet.sheets, (a, b) => a == b || a != null && b != null && a.address == b.address).All(v => v));
                         if (existingSheet != null) {
                             instruction.duplicate = existingSheet;
                         } else {
