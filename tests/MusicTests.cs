@@ -128,12 +128,22 @@ public class MusicTests
         {
             editor.initData(list);
             editor.Show();
+            DataGridView grid = Field<DataGridView>(editor, "channelAssemblyGridView");
+            grid.ClearSelection();
+            grid.Rows[6].Selected = true;
+            ToolStripComboBox newInstruction = Field<ToolStripComboBox>(editor, "newChannelInstructionComboBox");
+            newInstruction.SelectedIndex = newInstruction.Items.IndexOf("Slur Note");
+            Call(editor, "newChannelInstructionButton_Click");
+            object slur = grid.Rows[6].Cells[2].Value;
+            Assert.Equal("Slur to C♮1", slur.ToString());
+            PropertyDescriptor note = TypeDescriptor.GetProperties(slur)["Note"];
+            note.SetValue(slur, note.Converter.ConvertFrom("D♮4"));
             Call(editor, "saveSegmentButton_Click");
-            // Laid out as the editor saves: list, song, sheets, channel data.
-            byte[] saved = new byte[4 + 44];
-            new byte[] { 44, 0, 0x28, 0x58, 0x2A, 0x58, 0x30, 0x58, 0x40, 0x58, 0x00, 0x00, 0x50, 0x58, 0x52, 0x58 }.CopyTo(saved, 0);
+            // Laid out as the editor saves: list, song, sheets, channel data with the slur before the last Return.
+            byte[] saved = new byte[4 + 48];
+            new byte[] { 48, 0, 0x28, 0x58, 0x2A, 0x58, 0x30, 0x58, 0x40, 0x58, 0x00, 0x00, 0x50, 0x58, 0x52, 0x58 }.CopyTo(saved, 0);
             new byte[] { 0x50, 0x58 }.CopyTo(saved, 4 + 24);
-            new byte[] { 0xA4, 0x00, 0xC9, 0x00 }.CopyTo(saved, 4 + 40);
+            new byte[] { 0xA4, 0x00, 0xC9, 0xF9, 0x00, 0x00, 0xA6, 0x00 }.CopyTo(saved, 4 + 40);
             Assert.Equal(saved, list.BGM[0].getRawData().Take(saved.Length));
         }
     }

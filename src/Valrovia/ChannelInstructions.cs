@@ -183,6 +183,8 @@ namespace SuperMetroidAutoRepointTool.BGM
             ChannelInstruction ret = (ChannelInstruction)T.GetConstructor(new Type[0]).Invoke(new object[0]);
             ret.op = op;
             ret.args = new byte[getArgsSize(op)];
+            if (ret is SlurNoteChannelInstruction)
+                ret.args[2] = defaultOp[typeof(PlayNoteChannelInstruction)];
             return ret;
         }
 
