@@ -5,12 +5,13 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using SuperMetroidAutoRepointTool;
+using SuperMetroidAutoRepointTool.Demo;
 using Xunit;
 
 public class TreeTests
 {
-    // Two rooms: A (1x1) with two PLMs and a door to B (2x1), whose FX1 and save room point at that door.
-    private static RoomGraph SmallGraph(out Room a, out Room b, out Door door)
+    // Two rooms: A (1x1) with two PLMs and a door to B (2x1), whose FX1, save room and title demo point at that door; B has a door back.
+    private static RoomGraph SmallGraph(out Room a, out Room b, out Door door, out DemoRoomData demo)
     {
         RoomGraph graph = (RoomGraph)FormatterServices.GetUninitializedObject(typeof(RoomGraph));
         a = new Room() { name = "A" };
@@ -21,7 +22,12 @@ public class TreeTests
         a.statelist.states[0].state.plmlist.PLMs.AddRange(new[] { new PLM() { type = 1 }, new PLM() { type = 2 } });
         b.statelist.states[0].state.FX1list.list.Insert(0, new FX1Data() { fromdoor = door }); // before the default FX1
         b.saverooms.saves.Add(new SaveRoom(b) { indoor = door });
+        b.doorlist.doors.Add(new Door() { fromroom = b, toroom = a });
+        demo = new DemoRoomData() { Room = b, Door = door };
         graph.rooms = new List<Room> { a, b };
+        graph.titleDemos = (TitleDemos)FormatterServices.GetUninitializedObject(typeof(TitleDemos));
+        graph.titleDemos.demoRoomData = new DemoRoomDataCollectionList();
+        graph.titleDemos.demoRoomData.demoRoomDataCollectionList.Add(new DemoRoomDataCollection() { demoRoomDataList = { demo } });
         return graph;
     }
 
@@ -46,7 +52,7 @@ public class TreeTests
     {
         using (MainForm form = new MainForm())
         {
-            MainForm.roomgraph = SmallGraph(out Room a, out Room b, out Door door);
+            MainForm.roomgraph = SmallGraph(out Room a, out Room b, out Door door, out DemoRoomData demo);
             form.Show();
             form.RefreshTree();
             Assert.Equal(new[] { "Door to B" }, form.treeRooms.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
@@ -87,12 +93,14 @@ public class TreeTests
             Assert.Equal(new ushort[] { 1, 2 }, source.state.plmlist.PLMs.Select(p => p.type));
             Assert.Equal("PLMs", form.treeRooms.SelectedNode.Parent.Text);
 
-            // Remove the door to B: B's FX1 for it goes, its save room picks another door.
+            // Remove the door to B: B's FX1 for it goes, its save room picks another door, its demo takes the other door into B.
+            a.doorlist.doors[1].toroom = b;
             Click(form, door, form.btnRemove);
-            Assert.DoesNotContain(door, a.doorlist.doors);
+            Assert.DoesNotContain(a.doorlist.doors, d => d == door); // Equals compares contents: the other door now reads the same
             Assert.Equal(new[] { "Default FX1" }, b.statelist.states[1].state.FX1list.list.Select(f => f.ToString()));
             Assert.Null(b.saverooms.saves[0].indoor);
             Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
+            Assert.Same(a.doorlist.doors[0], demo.Door);
 
             // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
             source.state.scrolldata.data[0] = 5;

@@ -508,7 +508,8 @@ namespace SuperMetroidAutoRepointTool
         }
 
         /// <summary>
-        /// A removed door triggers no FX1 and enters no save room (which then picks a door itself).
+        /// A removed door triggers no FX1 and enters no save room (which then picks a door itself); a title demo that
+        /// entered by it takes the first door into its room.
         /// </summary>
         private static void Unlink(Door door)
         {
@@ -520,6 +521,10 @@ namespace SuperMetroidAutoRepointTool
                     if (save.indoor == door)
                         save.indoor = null;
             }
+            foreach (Demo.DemoRoomDataCollection demos in roomgraph.titleDemos.demoRoomData.demoRoomDataCollectionList)
+                foreach (Demo.DemoRoomData demo in demos.demoRoomDataList)
+                    if (demo.Door == door)
+                        demo.Door = Demo.DemoRoomData.FirstDoorInto(demo.Room);
         }
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
