@@ -102,6 +102,11 @@ public class TreeTests
             Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
             Assert.Same(a.doorlist.doors[0], demo.Door);
 
+            // B stays while A's door and the demo lead into it.
+            Click(form, b, form.btnRemove);
+            Assert.Contains(b, MainForm.roomgraph.rooms);
+            Assert.Contains("Could not remove B; these lead into it: doors of A, title demo #0 of collection #0.", form.Controls.Find("txtLog", true)[0].Text);
+
             // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
             source.state.scrolldata.data[0] = 5;
             form.gridProperties.SelectedObject = a;

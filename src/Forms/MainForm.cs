@@ -229,27 +229,33 @@ namespace SuperMetroidAutoRepointTool
             if (consoleout)
                 return;
             treeRooms.BeginUpdate();
-            treeRooms.Nodes.Clear();
-            foreach (Room room in roomgraph.rooms)
+            try
             {
-                TreeNode roomnode = AddNode(treeRooms.Nodes, room.ToString(), room);
-                AddList(roomnode, "Doors", room.doorlist, room.doorlist.doors);
-                TreeNode statesnode = AddNode(roomnode.Nodes, "States", room.statelist);
-                for (int i = 0; i < room.statelist.states.Count; i++)
+                treeRooms.Nodes.Clear();
+                foreach (Room room in roomgraph.rooms)
                 {
-                    StateContainer container = room.statelist.states[i];
-                    RoomState state = container.state;
-                    TreeNode statenode = AddNode(statesnode.Nodes, IsDefault(container) ? "Default State" : "State " + i, container);
-                    AddNode(statenode.Nodes, "Level Data", state.leveldata);
-                    AddList(statenode, "Enemies", state.enemylist, state.enemylist.enemies);
-                    AddList(statenode, "Enemy Types", state.enemytypes, state.enemytypes.enemies);
-                    AddList(statenode, "PLMs", state.plmlist, state.plmlist.PLMs);
-                    AddList(statenode, "FX1", state.FX1list, state.FX1list.list);
-                    AddNode(statenode.Nodes, "Scroll Data", state.scrolldata);
+                    TreeNode roomnode = AddNode(treeRooms.Nodes, room.ToString(), room);
+                    AddList(roomnode, "Doors", room.doorlist, room.doorlist.doors);
+                    TreeNode statesnode = AddNode(roomnode.Nodes, "States", room.statelist);
+                    for (int i = 0; i < room.statelist.states.Count; i++)
+                    {
+                        StateContainer container = room.statelist.states[i];
+                        RoomState state = container.state;
+                        TreeNode statenode = AddNode(statesnode.Nodes, IsDefault(container) ? "Default State" : "State " + i, container);
+                        AddNode(statenode.Nodes, "Level Data", state.leveldata);
+                        AddList(statenode, "Enemies", state.enemylist, state.enemylist.enemies);
+                        AddList(statenode, "Enemy Types", state.enemytypes, state.enemytypes.enemies);
+                        AddList(statenode, "PLMs", state.plmlist, state.plmlist.PLMs);
+                        AddList(statenode, "FX1", state.FX1list, state.FX1list.list);
+                        AddNode(statenode.Nodes, "Scroll Data", state.scrolldata);
+                    }
+                    AddList(roomnode, "Saves", room.saverooms, room.saverooms.saves);
                 }
-                AddList(roomnode, "Saves", room.saverooms, room.saverooms.saves);
             }
-            treeRooms.EndUpdate();
+            finally
+            {
+                treeRooms.EndUpdate();
+            }
         }
 
         private static TreeNode AddNode(TreeNodeCollection nodes, string text, object tag)
@@ -352,6 +358,8 @@ namespace SuperMetroidAutoRepointTool
             if (!Acts(btnRemove))
                 return;
             TreeNode node = treeRooms.SelectedNode;
+            if (node.Tag is Room && LedInto((Room)node.Tag))
+                return;
             IList list = HolderOf(node);
             int i = IndexOf(list, node.Tag);
             list.RemoveAt(i);
@@ -525,6 +533,22 @@ namespace SuperMetroidAutoRepointTool
                 foreach (Demo.DemoRoomData demo in demos.demoRoomDataList)
                     if (demo.Door == door)
                         demo.Door = Demo.DemoRoomData.FirstDoorInto(demo.Room);
+        }
+
+        /// <summary>
+        /// Whether other rooms' doors or title demos lead into the room, which then can't be removed; the log names them.
+        /// </summary>
+        private static bool LedInto(Room room)
+        {
+            List<string> into = roomgraph.rooms.Where(r => r != room && r.doorlist.doors.Exists(d => d.toroom == room)).Select(r => "doors of " + r.name).ToList();
+            List<Demo.DemoRoomDataCollection> collections = roomgraph.titleDemos.demoRoomData.demoRoomDataCollectionList;
+            for (int i = 0; i < collections.Count; i++)
+                for (int j = 0; j < collections[i].demoRoomDataList.Count; j++)
+                    if (collections[i].demoRoomDataList[j].Room == room)
+                        into.Add("title demo #" + j + " of collection #" + i);
+            if (into.Count > 0)
+                Logger.error("Could not remove " + room.name + "; these lead into it: " + string.Join(", ", into) + ".");
+            return into.Count > 0;
         }
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
