@@ -102,10 +102,14 @@ public class TreeTests
             Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
             Assert.Same(a.doorlist.doors[0], demo.Door);
 
-            // B stays while A's door and the demo lead into it.
+            // B stays while A's door and the demo lead into it; a new FX1 goes before the default FX1.
             Click(form, b, form.btnRemove);
             Assert.Contains(b, MainForm.roomgraph.rooms);
             Assert.Contains("Could not remove B; these lead into it: doors of A, title demo #0 of collection #0.", form.Controls.Find("txtLog", true)[0].Text);
+            FX1List fx1 = b.statelist.states[1].state.FX1list;
+            FX1Data defaultFX1 = fx1.list[0];
+            Click(form, fx1, form.btnAdd);
+            Assert.Same(defaultFX1, fx1.list[1]);
 
             // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
             source.state.scrolldata.data[0] = 5;

@@ -474,7 +474,7 @@ namespace SuperMetroidAutoRepointTool
 
         /// <summary>
         /// Puts a new or pasted object before the selected one (so that the default state stays last), or at the end of a
-        /// selected list, fitted to the room it goes into; from is the room it was made for.
+        /// selected list (before its default state or FX1), fitted to the room it goes into; from is the room it was made for.
         /// </summary>
         private void Insert(TreeNode node, IList list, object item, Room from)
         {
@@ -495,7 +495,10 @@ namespace SuperMetroidAutoRepointTool
                 ((SaveRoom)item).thisroom = room;
             if (item is StateContainer)
                 ((StateContainer)item).state.ResizeRoom(from.width, from.height, room.width, room.height);
-            list.Insert(list == ListOf(node.Tag) ? list.Count : IndexOf(list, node.Tag), item);
+            int at = list == ListOf(node.Tag) ? list.Count : IndexOf(list, node.Tag);
+            if (at == list.Count && at > 0 && (item is StateContainer || item is FX1Data))
+                at--; // the default state and the default FX1 end their lists
+            list.Insert(at, item);
             RebuildTree(item);
         }
 
