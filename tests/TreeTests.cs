@@ -119,6 +119,10 @@ public class TreeTests
             form.GridProperties_PropertyValueChanged(form.gridProperties, new PropertyValueChangedEventArgs(form.gridProperties.SelectedGridItem, a.width));
             Assert.Equal(new byte[] { 5, 0, 0 }, source.state.scrolldata.data);
             Assert.Contains(Nodes(form.treeRooms.Nodes), n => n.Text == "Door to C");
+
+            // A new tree (From XML, From ROM) leaves nothing of the old graph in the grid.
+            form.RefreshTree();
+            Assert.Null(form.gridProperties.SelectedObject);
         }
     }
 

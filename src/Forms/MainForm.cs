@@ -232,6 +232,7 @@ namespace SuperMetroidAutoRepointTool
             try
             {
                 treeRooms.Nodes.Clear();
+                gridProperties.SelectedObject = null; // its object may belong to a discarded room graph
                 foreach (Room room in roomgraph.rooms)
                 {
                     TreeNode roomnode = AddNode(treeRooms.Nodes, room.ToString(), room);
