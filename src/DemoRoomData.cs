@@ -40,16 +40,8 @@ namespace SuperMetroidAutoRepointTool.Demo
 			if( Door == null ) {
 				// If we couldn't find the door, use the first door that leads into the room.
 				Logger.warn("Could not find door at {0} for title demo. Replacing with the first door to the room.\r\n", doorAddress.ToString() );
-				Door = FirstDoorInto(Room);
+				Door = Room.doorlist.doors.Select( door => door.toroom.doorlist.doors.FirstOrDefault( otherDoor => otherDoor.toroom == Room ) ).FirstOrDefault( door => door != null);
 			}
-		}
-
-		/// <summary>
-		/// The first door that leads into the room, found through the rooms that its own doors lead to.
-		/// </summary>
-		public static Door FirstDoorInto(Room room)
-		{
-			return room.doorlist.doors.Select( door => door.toroom.doorlist.doors.FirstOrDefault( otherDoor => otherDoor.toroom == room ) ).FirstOrDefault( door => door != null);
 		}
 		
 		/// <summary>

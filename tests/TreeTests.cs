@@ -126,6 +126,32 @@ public class TreeTests
         }
     }
 
+    [Fact]
+    public void RemovedDoorsLeaveTitleDemosAnotherDoorIntoTheirRoomOrAreRefused()
+    {
+        using (MainForm form = new MainForm())
+        {
+            MainForm.roomgraph = SmallGraph(out Room a, out Room b, out Door door, out DemoRoomData demo);
+            Room c = new Room() { name = "C", index = 2 };
+            Door fromC = new Door() { fromroom = c, toroom = b };
+            c.doorlist.doors.Add(fromC);
+            MainForm.roomgraph.rooms.Add(c);
+            form.Show();
+            form.RefreshTree();
+
+            // B's own door leads to A, which has no other door into B: the demo takes C's door.
+            Click(form, door, form.btnRemove);
+            Assert.Same(fromC, demo.Door);
+
+            // C's door, alone or with room C, is the last door into B: refused, the log names the demo.
+            Click(form, fromC, form.btnRemove);
+            Click(form, c, form.btnRemove);
+            Assert.Same(fromC, c.doorlist.doors.Single());
+            Assert.Contains(c, MainForm.roomgraph.rooms);
+            Assert.Contains("Could not remove C; no other door leads into the room of title demo #0 of collection #0.", form.Controls.Find("txtLog", true)[0].Text);
+        }
+    }
+
     // The context that a PropertyGrid gives a converter: the object and the property.
     private class Context : ITypeDescriptorContext
     {

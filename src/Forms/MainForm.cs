@@ -350,15 +350,13 @@ namespace SuperMetroidAutoRepointTool
             if (!Acts(btnRemove))
                 return;
             TreeNode node = treeRooms.SelectedNode;
-            if (node.Tag is Room && LedInto((Room)node.Tag))
+            List<Door> doors = node.Tag is Room ? ((Room)node.Tag).doorlist.doors : node.Tag is Door ? new List<Door> { (Door)node.Tag } : new List<Door>();
+            if ((node.Tag is Room && LedInto((Room)node.Tag)) || Strands(node.Text, doors))
                 return;
             IList list = HolderOf(node);
             int i = IndexOf(list, node.Tag);
             list.RemoveAt(i);
-            if (node.Tag is Door)
-                Unlink((Door)node.Tag);
-            if (node.Tag is Room)
-                ((Room)node.Tag).doorlist.doors.ForEach(Unlink);
+            doors.ForEach(Unlink);
             RebuildTree(list.Count > 0 ? list[Math.Min(i, list.Count - 1)] : node.Parent?.Tag);
         }
 
@@ -512,7 +510,7 @@ namespace SuperMetroidAutoRepointTool
 
         /// <summary>
         /// A removed door triggers no FX1 and enters no save room (which then picks a door itself); a title demo that
-        /// entered by it takes the first door into its room.
+        /// entered by it takes the first door of any room into its room.
         /// </summary>
         private static void Unlink(Door door)
         {
@@ -527,7 +525,26 @@ namespace SuperMetroidAutoRepointTool
             foreach (Demo.DemoRoomDataCollection demos in roomgraph.titleDemos.demoRoomData.demoRoomDataCollectionList)
                 foreach (Demo.DemoRoomData demo in demos.demoRoomDataList)
                     if (demo.Door == door)
-                        demo.Door = Demo.DemoRoomData.FirstDoorInto(demo.Room);
+                        demo.Door = DoorInto(demo.Room, new List<Door>());
+        }
+
+        /// <summary>
+        /// The first door of any room that leads into the room, other than the doors given; null when none.
+        /// </summary>
+        private static Door DoorInto(Room room, List<Door> doors)
+        {
+            return roomgraph.rooms.SelectMany(r => r.doorlist.doors).FirstOrDefault(d => d.toroom == room && !doors.Exists(x => x == d));
+        }
+
+        /// <summary>
+        /// Whether removing the doors would leave a title demo with no door into its room; the log names the demos.
+        /// </summary>
+        private static bool Strands(string name, List<Door> doors)
+        {
+            List<string> demos = DemosWhere(demo => doors.Exists(x => x == demo.Door) && DoorInto(demo.Room, doors) == null).ToList();
+            if (demos.Count > 0)
+                Logger.error("Could not remove " + name + "; no other door leads into the room of " + string.Join(", ", demos) + ".");
+            return demos.Count > 0;
         }
 
         /// <summary>
@@ -535,15 +552,23 @@ namespace SuperMetroidAutoRepointTool
         /// </summary>
         private static bool LedInto(Room room)
         {
-            List<string> into = roomgraph.rooms.Where(r => r != room && r.doorlist.doors.Exists(d => d.toroom == room)).Select(r => "doors of " + r.name).ToList();
-            List<Demo.DemoRoomDataCollection> collections = roomgraph.titleDemos.demoRoomData.demoRoomDataCollectionList;
-            for (int i = 0; i < collections.Count; i++)
-                for (int j = 0; j < collections[i].demoRoomDataList.Count; j++)
-                    if (collections[i].demoRoomDataList[j].Room == room)
-                        into.Add("title demo #" + j + " of collection #" + i);
+            List<string> into = roomgraph.rooms.Where(r => r != room && r.doorlist.doors.Exists(d => d.toroom == room)).Select(r => "doors of " + r.name)
+                .Concat(DemosWhere(demo => demo.Room == room)).ToList();
             if (into.Count > 0)
                 Logger.error("Could not remove " + room.name + "; these lead into it: " + string.Join(", ", into) + ".");
             return into.Count > 0;
+        }
+
+        /// <summary>
+        /// The title demos that match, named for the log.
+        /// </summary>
+        private static IEnumerable<string> DemosWhere(Func<Demo.DemoRoomData, bool> match)
+        {
+            List<Demo.DemoRoomDataCollection> collections = roomgraph.titleDemos.demoRoomData.demoRoomDataCollectionList;
+            for (int i = 0; i < collections.Count; i++)
+                for (int j = 0; j < collections[i].demoRoomDataList.Count; j++)
+                    if (match(collections[i].demoRoomDataList[j]))
+                        yield return "title demo #" + j + " of collection #" + i;
         }
 
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
