@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -102,13 +103,15 @@ public class TreeTests
             Assert.Same(a.doorlist.doors[0], form.treeRooms.SelectedNode.Tag);
             Assert.Same(a.doorlist.doors[0], demo.Door);
 
-            // B stays while A's door and the demo lead into it; a new FX1 goes before the default FX1.
+            // B stays while A's door and the demo lead into it; a new FX1 goes before the default FX1, which stays last.
             Click(form, b, form.btnRemove);
             Assert.Contains(b, MainForm.roomgraph.rooms);
             Assert.Contains("Could not remove B; these lead into it: doors of A, title demo #0 of collection #0.", form.Controls.Find("txtLog", true)[0].Text);
             FX1List fx1 = b.statelist.states[1].state.FX1list;
             FX1Data defaultFX1 = fx1.list[0];
             Click(form, fx1, form.btnAdd);
+            Click(form, fx1.list[0], form.btnMoveDown);
+            Click(form, defaultFX1, form.btnMoveUp);
             Assert.Same(defaultFX1, fx1.list[1]);
 
             // A wider room resizes its states; a rename shows in the room's and the doors' nodes.
@@ -150,6 +153,38 @@ public class TreeTests
             Assert.Contains(c, MainForm.roomgraph.rooms);
             Assert.Contains("Could not remove C; no other door leads into the room of title demo #0 of collection #0.", form.Controls.Find("txtLog", true)[0].Text);
         }
+    }
+
+    [Fact]
+    public void ToXMLWritesEditedAndPastedStatesWhoseListsEqualAnotherStates()
+    {
+        string dir = TestProject.Make();
+        using (MainForm form = new MainForm())
+        {
+            form.Show();
+            MainForm.config = new SMARTConfig { Projectdir = dir };
+            MainForm.config.projectConfig = new ProjectConfig(dir);
+            form.FromXMLToolStripMenuItem_Click(null, null);
+            // A copy of LANDING SITE's state before it: read back, the default state's lists equal the copy's.
+            StateContainer state = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE").statelist.states[0];
+            int plms = state.state.plmlist.PLMs.Count;
+            Click(form, state, form.btnCopy);
+            Click(form, state, form.btnPaste);
+            form.ToXMLToolStripMenuItem_Click(null, null);
+            form.FromXMLToolStripMenuItem_Click(null, null);
+
+            // A PLM added to the default state, which is then pasted into SAVE ROOM, comes back in both rooms.
+            state = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE").statelist.states[1];
+            Click(form, state.state.plmlist, form.btnAdd);
+            Click(form, state, form.btnCopy);
+            Click(form, MainForm.roomgraph.rooms.First(r => r.name == "SAVE ROOM").statelist.states[0], form.btnPaste);
+            form.ToXMLToolStripMenuItem_Click(null, null);
+            form.FromXMLToolStripMenuItem_Click(null, null);
+            Assert.Equal(plms + 1, MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE").statelist.states[1].state.plmlist.PLMs.Count);
+            Assert.Equal(plms + 1, MainForm.roomgraph.rooms.First(r => r.name == "SAVE ROOM").statelist.states[0].state.plmlist.PLMs.Count);
+            Assert.DoesNotContain("Could not", form.Controls.Find("txtLog", true)[0].Text);
+        }
+        Directory.Delete(dir, true);
     }
 
     // The context that a PropertyGrid gives a converter: the object and the property.

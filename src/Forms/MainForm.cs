@@ -104,6 +104,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
+                roomgraph.TryAllocateRooms(); // marks the lists that equal an earlier state's as they are now, as To ROM does
                 foreach (string folder in new[] { "Rooms", "Tilesets", "Music" }) // what was removed since the last write must not load again
                     if (Directory.Exists(ProjectPath(folder)))
                         Directory.Delete(ProjectPath(folder), true);
@@ -493,7 +494,7 @@ namespace SuperMetroidAutoRepointTool
         }
 
         /// <summary>
-        /// Swaps the selected object with its neighbour; the default state stays last.
+        /// Swaps the selected object with its neighbour; the default state and the default FX1 stay last.
         /// </summary>
         private void Move(int step)
         {
@@ -501,7 +502,7 @@ namespace SuperMetroidAutoRepointTool
             IList list = HolderOf(node);
             int i = IndexOf(list, node.Tag);
             int j = i + step;
-            if (j < 0 || j >= list.Count || (list[j] is StateContainer && IsDefault((StateContainer)list[j])))
+            if (j < 0 || j >= list.Count || (list[j] is StateContainer && IsDefault((StateContainer)list[j])) || (list[j] is FX1Data && Math.Max(i, j) == list.Count - 1))
                 return;
             list[i] = list[j];
             list[j] = node.Tag;
