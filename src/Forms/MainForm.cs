@@ -104,7 +104,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
-                roomgraph.TryAllocateRooms(); // marks the lists that equal an earlier state's as they are now, as To ROM does
+                roomgraph.DiscoverRoomDuplicates(); // the marks that GetXML writes, as To ROM finds them
                 foreach (string folder in new[] { "Rooms", "Tilesets", "Music" }) // what was removed since the last write must not load again
                     if (Directory.Exists(ProjectPath(folder)))
                         Directory.Delete(ProjectPath(folder), true);

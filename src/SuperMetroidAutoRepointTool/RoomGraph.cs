@@ -539,6 +539,48 @@ namespace SuperMetroidAutoRepointTool
             }
         }
 
+        /// <summary>
+        /// Marks each state's lists that equal an earlier state's list of the room as its duplicate.
+        /// </summary>
+        public void DiscoverRoomDuplicates()
+        {
+			// Discover duplicated things in rooms are duplicates.
+            foreach (Room room in rooms)
+            {
+                foreach (StateContainer statecontainer in room.statelist.states)
+                {
+                    statecontainer.state.leveldata.duplicate = 0xFF;
+                    statecontainer.state.enemylist.duplicate = 0xFF;
+                    statecontainer.state.FX1list.duplicate = 0xFF;
+                    statecontainer.state.enemytypes.duplicate = 0xFF;
+                    statecontainer.state.plmlist.duplicate = 0xFF;
+                    statecontainer.state.scrolldata.duplicate = 0xFF;
+                }
+
+                List<RoomState> roomcmplist = new List<RoomState>();
+                foreach (StateContainer states in room.statelist.states)
+                {
+                    for (int i = 0; i < roomcmplist.Count; i++)
+                    {
+                        RoomState comp = roomcmplist.ElementAt(i);
+                        if (states.state.leveldata.Equals(comp.leveldata) && states.state.leveldata.duplicate == 0xFF)
+                            states.state.leveldata.duplicate = (byte)i;
+                        if (states.state.enemylist.Equals(comp.enemylist) && states.state.enemylist.duplicate == 0xFF)
+                            states.state.enemylist.duplicate = (byte)i;
+                        if (states.state.FX1list.Equals(comp.FX1list) && states.state.FX1list.duplicate == 0xFF)
+                            states.state.FX1list.duplicate = (byte)i;
+                        if (states.state.enemytypes.Equals(comp.enemytypes) && states.state.enemytypes.duplicate == 0xFF)
+                            states.state.enemytypes.duplicate = (byte)i;
+                        if (states.state.plmlist.Equals(comp.plmlist) && states.state.plmlist.duplicate == 0xFF)
+                            states.state.plmlist.duplicate = (byte)i;
+                        if (states.state.scrolldata.dataconst != ScrollData.ScrollConst.BLUE && states.state.scrolldata.Equals(comp.scrolldata) && states.state.scrolldata.duplicate == 0xFF)
+                            states.state.scrolldata.duplicate = (byte)i;
+                    }
+                    roomcmplist.Add(states.state);
+                }
+            }
+        }
+
         public void AllocateRooms()
         {
             // Discover duplicates
@@ -584,41 +626,7 @@ namespace SuperMetroidAutoRepointTool
                 comparisons.Add(t);
             }
 
-			// Discover duplicated things in rooms are duplicates.
-            foreach (Room room in rooms)
-            {
-                foreach (StateContainer statecontainer in room.statelist.states)
-                {
-                    statecontainer.state.leveldata.duplicate = 0xFF;
-                    statecontainer.state.enemylist.duplicate = 0xFF;
-                    statecontainer.state.FX1list.duplicate = 0xFF;
-                    statecontainer.state.enemytypes.duplicate = 0xFF;
-                    statecontainer.state.plmlist.duplicate = 0xFF;
-                    statecontainer.state.scrolldata.duplicate = 0xFF;
-                }
-
-                List<RoomState> roomcmplist = new List<RoomState>();
-                foreach (StateContainer states in room.statelist.states)
-                {
-                    for (int i = 0; i < roomcmplist.Count; i++)
-                    {
-                        RoomState comp = roomcmplist.ElementAt(i);
-                        if (states.state.leveldata.Equals(comp.leveldata) && states.state.leveldata.duplicate == 0xFF)
-                            states.state.leveldata.duplicate = (byte)i;
-                        if (states.state.enemylist.Equals(comp.enemylist) && states.state.enemylist.duplicate == 0xFF)
-                            states.state.enemylist.duplicate = (byte)i;
-                        if (states.state.FX1list.Equals(comp.FX1list) && states.state.FX1list.duplicate == 0xFF)
-                            states.state.FX1list.duplicate = (byte)i;
-                        if (states.state.enemytypes.Equals(comp.enemytypes) && states.state.enemytypes.duplicate == 0xFF)
-                            states.state.enemytypes.duplicate = (byte)i;
-                        if (states.state.plmlist.Equals(comp.plmlist) && states.state.plmlist.duplicate == 0xFF)
-                            states.state.plmlist.duplicate = (byte)i;
-                        if (states.state.scrolldata.dataconst != ScrollData.ScrollConst.BLUE && states.state.scrolldata.Equals(comp.scrolldata) && states.state.scrolldata.duplicate == 0xFF)
-                            states.state.scrolldata.duplicate = (byte)i;
-                    }
-                    roomcmplist.Add(states.state);
-                }
-            }
+            DiscoverRoomDuplicates();
 
             // Initialize all the allocators from the configured spaces
             roomallocator =          new ROMAllocator(MainForm.config.projectConfig.roomspace);
