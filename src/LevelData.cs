@@ -493,9 +493,6 @@ namespace SuperMetroidAutoRepointTool
         }
         public void ResizeRoom(byte newwidth, byte newheight)
         {
-            if (duplicate != 0xff)
-                return;
-
             byte oldx = (byte)screendata.Length;
             byte oldy = (byte)((oldx == 0) ? 0 : screendata[0].Length);
 

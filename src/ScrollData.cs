@@ -126,7 +126,7 @@ namespace SuperMetroidAutoRepointTool
         }
         public void ResizeRoom(byte oldx, byte oldy, byte newx, byte newy)
         {
-            if ((dataconst != 0xFFFF) || (duplicate != 0xFF))
+            if (dataconst != 0xFFFF)
                 return;
             byte[] newdata = new byte[newx * newy];
             for (int x = 0; x < newx; x++)

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
+using System.Xml;
 using SuperMetroidAutoRepointTool;
 using SuperMetroidAutoRepointTool.Demo;
 using Xunit;
@@ -183,6 +184,17 @@ public class TreeTests
             Assert.Equal(plms + 1, MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE").statelist.states[1].state.plmlist.PLMs.Count);
             Assert.Equal(plms + 1, MainForm.roomgraph.rooms.First(r => r.name == "SAVE ROOM").statelist.states[0].state.plmlist.PLMs.Count);
             Assert.DoesNotContain("Could not", form.Controls.Find("txtLog", true)[0].Text);
+
+            // A wider room widens every state, those marked as duplicates too.
+            Room room = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE");
+            form.gridProperties.SelectedObject = room;
+            room.width++;
+            form.GridProperties_PropertyValueChanged(form.gridProperties, new PropertyValueChangedEventArgs(form.gridProperties.SelectedGridItem, room.width));
+            form.ToXMLToolStripMenuItem_Click(null, null);
+            form.FromXMLToolStripMenuItem_Click(null, null);
+            room = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE");
+            Assert.All(room.statelist.states, s => Assert.Equal(((byte)room.width).ToString("X"), s.state.leveldata.GetXML(new XmlDocument()).GetAttribute("Width")));
+            Assert.All(room.statelist.states, s => Assert.Equal(room.width * room.height, s.state.scrolldata.data.Length));
         }
         Directory.Delete(dir, true);
     }
