@@ -45,7 +45,7 @@ public class GfxTests
     }
 
     [Fact]
-    public void MovingTilesetDownRenumbersStates()
+    public void MovingAndDeletingTilesetsRenumbersStates()
     {
         TilesetList tilesets = new TilesetList();
         DirectoryInfo empty = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "smart-empty-tileset"));
@@ -62,12 +62,20 @@ public class GfxTests
             BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
             ((System.Windows.Forms.ListBox)typeof(TilesetOrderEditor).GetField("tilesetListBox", flags).GetValue(editor)).SelectedIndex = 0;
             typeof(TilesetOrderEditor).GetMethod("moveTilesetDownButton_Click", flags).Invoke(editor, new object[] { null, null });
+            Assert.Same(second, tilesets.SCE[0]);
+            Assert.Same(first, tilesets.SCE[1]);
+            Assert.Equal(1, a.statelist.states[0].state.GFXset);
+            Assert.Equal(0, b.statelist.states[0].state.GFXset);
+            Assert.Equal(2, b.statelist.states[1].state.GFXset);
+
+            // Deleting the first tileset: its rooms take the one that becomes first
+            ((System.Windows.Forms.ListBox)typeof(TilesetOrderEditor).GetField("tilesetListBox", flags).GetValue(editor)).SelectedIndex = 0;
+            typeof(TilesetOrderEditor).GetMethod("deleteTilesetButton_Click", flags).Invoke(editor, new object[] { null, null });
         }
-        Assert.Same(second, tilesets.SCE[0]);
-        Assert.Same(first, tilesets.SCE[1]);
-        Assert.Equal(1, a.statelist.states[0].state.GFXset);
+        Assert.Same(first, tilesets.SCE[0]);
+        Assert.Equal(0, a.statelist.states[0].state.GFXset);
         Assert.Equal(0, b.statelist.states[0].state.GFXset);
-        Assert.Equal(2, b.statelist.states[1].state.GFXset);
+        Assert.Equal(1, b.statelist.states[1].state.GFXset);
     }
 
     [Fact]

@@ -125,7 +125,8 @@ namespace SuperMetroidAutoRepointTool.Forms
 			var i = tilesetListBox.SelectedIndex;
 			if (i == -1 || tilesets.SCE.Count < 2) return;
 
-			for (int j = i; j < tilesets.SCE.Count; j++)
+			// the deleted tileset's rooms take the previous one, or the next one when the first is deleted
+			for (int j = Math.Max(i, 1); j < tilesets.SCE.Count; j++)
 			{
 				rooms.SelectMany(room => room.statelist.states
 					.Where(state => state.state.GFXset == j))
