@@ -29,7 +29,8 @@ namespace SuperMetroidAutoRepointTool.Forms
             {
                 for (int y = 0; y < 16; y++)
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(tiles.palette.palettes[x].colors[y].GetSystemColor()), new Rectangle(5 + 10 * y, 5 + 10 * x, 10, 10));
+                    using (var brush = new SolidBrush(tiles.palette.palettes[x].colors[y].GetSystemColor()))
+                        e.Graphics.FillRectangle(brush, new Rectangle(5 + 10 * y, 5 + 10 * x, 10, 10));
                 }
             }
             int curX = 0;
@@ -41,7 +42,8 @@ namespace SuperMetroidAutoRepointTool.Forms
                 {
                     for (int y = 0; y < 8; y++)
                     {
-                        e.Graphics.FillRectangle(new SolidBrush(colortile[x, y].GetSystemColor()), new Rectangle(5 + 8*curX + x, 95 + 8*curY + y,1,1 ));
+                        using (var brush = new SolidBrush(colortile[x, y].GetSystemColor()))
+                            e.Graphics.FillRectangle(brush, new Rectangle(5 + 8*curX + x, 95 + 8*curY + y,1,1 ));
                     }
                 }
                 curX += 1;

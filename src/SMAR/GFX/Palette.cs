@@ -28,7 +28,7 @@ namespace SuperMetroidAutoRepointTool.GFX
         {
             if (TPL)
             {
-                if (arr[0] != 0x54 || arr[1] != 0x50 || arr[2] != 0x4C || arr[3] != 0 || arr.Length - offset < 772)
+                if (arr.Length - offset < 772 || arr[0] != 0x54 || arr[1] != 0x50 || arr[2] != 0x4C || arr[3] != 0)
                 {
                     throw new ArgumentException("Not a valid TPL file");
                 }

@@ -90,6 +90,7 @@ namespace SuperMetroidAutoRepointTool.GFX
 
         public TilesetList(TilesetList copyData) : base(copyData.address)
         {
+            multiCRE = copyData.multiCRE;
             foreach (Tileset set in copyData.SCE)
             {
                 this.SCE.Add(new Tileset(set));
