@@ -194,6 +194,27 @@ public class DemoTests : IDisposable
     }
 
     [Fact]
+    public void DeletingTheLastCollectionLeavesNoneAndTheEditorOpensAgain()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "smart-demos-" + Guid.NewGuid().ToString("N"));
+        LoadProject(dir);
+        TitleDemos demos = MainForm.roomgraph.titleDemos;
+        using (TitleDemosEditor editor = new TitleDemosEditor(demos))
+        {
+            editor.Show();
+            Click(editor, "deleteDemoCollectionButton_Click");
+            Assert.Equal(-1, ((ListBox)Field(editor, "demoCollectionListBox")).SelectedIndex);
+            Assert.Empty(((ListBox)Field(editor, "demoListBox")).Items);
+        }
+        demos.exportToXML(Path.Combine(dir, "Demos"));
+        TitleDemos back = new TitleDemos(Path.Combine(dir, "Demos"), MainForm.roomgraph.rooms);
+        Assert.Equal(0, back.numCollections);
+        using (TitleDemosEditor editor = new TitleDemosEditor(back)) // as Tools -> Title Demos opens it on a project without demos
+            Assert.Empty(((ListBox)Field(editor, "demoCollectionListBox")).Items);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
     public void ImportRefusesMovieWithoutSaveState()
     {
         string dir = Path.Combine(Path.GetTempPath(), "smart-demos-" + Guid.NewGuid().ToString("N"));

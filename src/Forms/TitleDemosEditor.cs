@@ -29,12 +29,12 @@ namespace SuperMetroidAutoRepointTool.Forms
 
         public void initItems()
         {
-            defualtUnlockedCollections.Value = titleDemos.defaultUnlockedCollections;
+            defualtUnlockedCollections.Value = Math.Max(titleDemos.defaultUnlockedCollections, defualtUnlockedCollections.Minimum); // 0 when the project has no default collection
 
             for(int i = 0; i < titleDemos.numCollections; i++)
                 demoCollectionListBox.Items.Add(formatDemoCollection(i));
 
-            demoCollectionListBox.SelectedIndex = 0;
+            demoCollectionListBox.SelectedIndex = demoCollectionListBox.Items.Count > 0 ? 0 : -1;
         }
 
         private void demoCollectionListBox_SelectedIndexChanged(object sender, EventArgs e)
@@ -138,7 +138,7 @@ namespace SuperMetroidAutoRepointTool.Forms
                 demoCollectionListBox.Items[j] = formatDemoCollection(j);
             }
 
-            demoCollectionListBox.SelectedIndex = i == 0 ? 0 : i - 1;
+            demoCollectionListBox.SelectedIndex = i == 0 ? (demoCollectionListBox.Items.Count > 0 ? 0 : -1) : i - 1;
         }
 
         private void moveDemoDownButton_Click(object sender, EventArgs e)
@@ -282,7 +282,7 @@ namespace SuperMetroidAutoRepointTool.Forms
                 int version = reader.ReadInt32();
                 Logger.Logger.debug($"SMV version {version}");
 
-                DateTime recordingDate = new DateTime(reader.ReadInt32());
+                DateTime recordingDate = DateTimeOffset.FromUnixTimeSeconds(reader.ReadUInt32()).UtcDateTime;
                 Logger.Logger.debug($"Recording date {recordingDate.ToLongDateString()} UTC");
 
                 uint reRecordCount = reader.ReadUInt32();
