@@ -113,7 +113,7 @@ namespace SuperMetroidAutoRepointTool.Demo
         /// <summary>Loads an XML element of demo data.</summary>
         /// <param name="node">The element to load.</param>
         public DemoMovieData(XmlElement node)
-            : base(0x8F)
+            : base(0x91)
         {
             foreach (XmlElement element in node.ChildNodes)
             {

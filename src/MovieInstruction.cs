@@ -66,7 +66,7 @@ namespace SuperMetroidAutoRepointTool.Demo
         /// <summary>Creates a new movie instruction from the data passed.</summary>
         /// <param name="node">The element to read the information from.</param>
         public MovieInstruction(XmlElement node)
-            : base(0x8F)
+            : base(0x91)
         {
             frameCount = Convert.ToUInt16(node.GetAttribute("Frames"), 16);
             currentInput = Convert.ToUInt16(node.GetAttribute("CurrentInput"), 16);

@@ -82,7 +82,7 @@ namespace SuperMetroidAutoRepointTool.Demo
         /// <summary>Creates a movie instruction header from XML data.</summary>
         /// <param name="node">The element to load.</param>
         public MovieInstructionHeader(XmlElement node)
-            : base(0x8F)
+            : base(0x91)
         {
             initCode = new Address(Convert.ToUInt16(node.GetAttribute("InitCode"), 16), 0x91);
             preInstructionCode = new Address(Convert.ToUInt16(node.GetAttribute("PreInstructionCode"), 16), 0x91);

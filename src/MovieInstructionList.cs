@@ -92,7 +92,7 @@ namespace SuperMetroidAutoRepointTool.Demo
         /// <summary>Loads movie instruction list data from an XmlElement.</summary>
         /// <param name="node">The XmlElement to load the data from.</param>
         public MovieInstructionList(XmlElement node)
-            : base(0x8F)
+            : base(0x91)
         {
             movieInstructions = new List<MovieInstruction>();
             foreach (XmlElement element in node.ChildNodes)
