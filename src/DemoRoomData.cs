@@ -169,7 +169,7 @@ namespace SuperMetroidAutoRepointTool.Demo
 
 
 		#region XML I/O
-		public DemoRoomData(XmlElement node):base(Address.AddressType.ROOM_HEADER)
+		public DemoRoomData(XmlElement node):base(Address.AddressType.DEMO_ROOM)
 		{
 			foreach( XmlElement roomNode in node.ChildNodes )
 			{
