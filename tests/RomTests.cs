@@ -110,4 +110,23 @@ public class RomTests
         Assert.Null(fixedcode.doorASM);
         Assert.Equal(0x9300, fixedcode.doorcode.GetShortAddressSNES()); // too complex: kept where it is
     }
+
+    [Fact]
+    public void FreeSpaceIsGivenOutOnceAndReservedSpaceNever()
+    {
+        Func<Interval<Address>> free = () => new Interval<Address>(new System.Collections.Generic.List<Address[]> {
+            new[] { new Address(0x8F8000), new Address(0x8F800F) }, new[] { new Address(0x8F9000), new Address(0x8F90FF) } });
+        // the last piece allocated whole, then the first: nothing is left
+        Interval<Address> space = free();
+        Assert.Equal(new Address(0x8F9000), space.Allocate(0x100));
+        Assert.Equal(new Address(0x8F800F), space.GetEnd());
+        Assert.Equal(new Address(0x8F8000), space.Allocate(0x10));
+        Assert.Throws<OutOfMemoryException>(() => space.Allocate(0x100));
+        // ASM's space reserved over the whole last piece is never allocated
+        space = free();
+        space.RemoveInterval(new Interval<Address>(new Address(0x8F9000), new Address(0x8F90FF)));
+        Assert.Equal(new Address(0x8F800F), space.GetEnd());
+        Assert.Equal(new Address(0x8F8000), space.Allocate(0x10));
+        Assert.Throws<OutOfMemoryException>(() => space.Allocate(0x100));
+    }
 }

@@ -651,6 +651,7 @@ namespace SuperMetroidAutoRepointTool {
             else if (this.next != null) {
                 this.next.RemoveInterval(Start, End);
             }
+            if (this.next != null && this.next.IsEmpty()) { this.next = null; } //drop an emptied last piece
 
             return true;
         }
@@ -688,7 +689,9 @@ namespace SuperMetroidAutoRepointTool {
                 return t;
             }
             if (next == null) { throw new OutOfMemoryException("Not enough space in ROM");  }
-            return next.Allocate(length);
+            T a = next.Allocate(length);
+            if (next.IsEmpty()) { next = null; } //drop an emptied last piece
+            return a;
         }
 
         public List<T[]> ToList() {
@@ -773,10 +776,10 @@ namespace SuperMetroidAutoRepointTool {
             if (end.CompareTo(interval.start) < 0) {
                 return (next == null) ? false : next.Contains(interval);
             }
-            if (start.CompareTo(interval.end) > 0) {
-                return (interval.next == null) ? false : Contains(interval.next);
+            if (start.CompareTo(interval.end) > 0) { //the interval's first piece lies before this piece, uncovered
+                return false;
             }
-            return start.CompareTo(interval.start) <= 0 && end.CompareTo(interval.end) >= 0;
+            return start.CompareTo(interval.start) <= 0 && end.CompareTo(interval.end) >= 0 && (interval.next == null || Contains(interval.next));
         }
     }
 
