@@ -214,7 +214,7 @@ namespace SuperMetroidAutoRepointTool
             // 
             // openFileDialog2
             // 
-            this.openFileDialog2.DefaultExt = "smc";
+            this.openFileDialog2.DefaultExt = "exe";
             this.openFileDialog2.Filter = "Exe Files|*.exe|All files|*.*";
             this.openFileDialog2.Title = "Select SMILE.exe file";
             // 

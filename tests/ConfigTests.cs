@@ -97,6 +97,32 @@ public class ConfigTests
     }
 
     [Fact]
+    public void HandWrittenConfigXmlIsReadOrKept()
+    {
+        string dir = TempDir();
+        try
+        {
+            // A declaration and comments, as an editor leaves them: the settings are read.
+            string config = Path.Combine(dir, "config.xml");
+            File.WriteAllText(config, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<Config><!-- the ROM --><ROMfile>test.smc</ROMfile>"
+                + "<RoomDataSpaceBank8F><!-- bank 8F --><Space start=\"8100\" end=\"81FF\" /></RoomDataSpaceBank8F></Config>");
+            ProjectConfig read = new ProjectConfig(dir);
+            Assert.Equal(Path.Combine(dir, "test.smc"), read.ROMfile);
+            Assert.Equal(new Interval<Address>(new Address(0x8F8100), new Address(0x8F81FF)), read.roomspace);
+
+            // A file that does not parse is kept beside the generated one.
+            string broken = "<Config><ROMfile>test.smc</ROMfile><SaveNames>false</SaveName></Config>";
+            File.WriteAllText(config, broken);
+            new ProjectConfig(dir);
+            Assert.Equal(broken, File.ReadAllText(config + ".bak"));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
     public void InvalidRangeIsRefusedAndConfigKept()
     {
         string dir = TempDir();

@@ -109,14 +109,21 @@ namespace SuperMetroidAutoRepointTool
             {
                 xmlDoc.Load(Path.Combine(projectpath, "config.xml"));
             }
-            catch
+            catch (Exception ex)
             {
                 Logger.error("Project Config file could not be loaded. Generating file.");
+                string configfile = Path.Combine(projectpath, "config.xml");
+                if (File.Exists(configfile))
+                {
+                    // a file that is there but does not parse is kept for the user to mend, not lost to the generated one
+                    File.Copy(configfile, configfile + ".bak", true);
+                    Logger.error("The file is kept as " + configfile + ".bak: " + ex.Message);
+                }
                 SaveConfig(projectpath);
                 return;
             }
 
-            foreach (XmlElement xmlNode in xmlDoc.FirstChild.ChildNodes)
+            foreach (XmlNode xmlNode in xmlDoc.DocumentElement.ChildNodes)
             {
                 switch (xmlNode.Name)
                 {
@@ -149,12 +156,12 @@ namespace SuperMetroidAutoRepointTool
                         }
                         catch
                         {
-                            Logger.warn("Invalid logging level '{0}'.");
+                            Logger.warn("Invalid logging level '{0}'.", xmlNode.InnerText);
                         }
                         break;
                     case "RoomDataSpaceBank8F":
                         roomspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0x8F);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0x8F);
@@ -163,7 +170,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "EnemyDataSpaceBankA1":
                         enemyspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0xA1);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0xA1);
@@ -172,7 +179,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "EnemyTypeSpaceBankB4":
                         enemytypespace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0xB4);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0xB4);
@@ -181,7 +188,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "FXandDoorSpaceBank83":
                         fx_doorsspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0x83);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0x83);
@@ -190,7 +197,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "RoomNameSpaceBankAny":
                         roomnamespace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt32(space.GetAttribute("start"), 16));
                             Address end = new Address(Convert.ToUInt32(space.GetAttribute("end"), 16));
@@ -199,7 +206,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "LevelDataSpaceBankAny":
                         leveldataspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt32(space.GetAttribute("start"), 16));
                             Address end = new Address(Convert.ToUInt32(space.GetAttribute("end"), 16));
@@ -209,7 +216,7 @@ namespace SuperMetroidAutoRepointTool
                     case "MapDataSpaceBank82":
                     case "MapandDemoSpaceBank82":
                         mapdataspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0x82);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0x82);
@@ -218,7 +225,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "DemoMovieDataBank91":
                         demomoviespace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt16(space.GetAttribute("start"), 16), 0x91);
                             Address end = new Address(Convert.ToUInt16(space.GetAttribute("end"), 16), 0x91);
@@ -227,7 +234,7 @@ namespace SuperMetroidAutoRepointTool
                         break;
                     case "ASMUsedSpaceBankAny":
                         asmusedspace = new Interval<Address>();
-                        foreach (XmlElement space in xmlNode)
+                        foreach (XmlElement space in xmlNode.SelectNodes("*"))
                         {
                             Address start = new Address(Convert.ToUInt32(space.GetAttribute("start"), 16));
                             Address end = new Address(Convert.ToUInt32(space.GetAttribute("end"), 16));

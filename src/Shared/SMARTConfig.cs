@@ -53,6 +53,8 @@ namespace SuperMetroidAutoRepointTool
                 return "";
             Uri folder = new Uri(Path.GetFullPath(basePath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
             Uri relative = folder.MakeRelativeUri(new Uri(Path.GetFullPath(path)));
+            if (relative.IsAbsoluteUri) // another drive or share: no relative form
+                return path;
             return Uri.UnescapeDataString(relative.ToString()).Replace('/', Path.DirectorySeparatorChar);
         }
     }
