@@ -6,7 +6,7 @@ using Xunit;
 public class AsmTests
 {
     // An empty project whose Assembly/ASM holds two overlapping .asm files and the given .ips; To ROM's log is returned.
-    private static string ToRom(string dir, byte[] ips)
+    private static string ToRom(string dir, byte[] ips, string assembler = "xkas.exe")
     {
         string asmdir = Path.Combine(dir, "Assembly", "ASM");
         foreach (string sub in new[] { "Rooms", "Tilesets/CRE/00", "Tilesets/SCE", "Music", "Demos/Default", "Demos/Unlockable", asmdir })
@@ -19,7 +19,7 @@ public class AsmTests
         File.WriteAllText(Path.Combine(asmdir, "b.asm"), "org $8F8003 ; overlaps a.asm\ndb $AB\n");
         File.WriteAllBytes(Path.Combine(asmdir, "c.ips"), ips);
         File.WriteAllBytes(Path.Combine(dir, "test.smc"), new byte[0x400000]);
-        MainForm.config = new SMARTConfig { Projectdir = dir, Assembler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "xkas.exe") };
+        MainForm.config = new SMARTConfig { Projectdir = dir, Assembler = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembler) };
         MainForm.config.projectConfig = new ProjectConfig(dir) { ROMfile = Path.Combine(dir, "test.smc") };
         MainForm.roomgraph = new RoomGraph(new string[0], Path.Combine(dir, "Tilesets"), Path.Combine(dir, "Maps"), Path.Combine(dir, "Music"), Path.Combine(dir, "Demos"));
         TextWriter stdout = Console.Out;
@@ -60,6 +60,17 @@ public class AsmTests
         string log = ToRom(dir, new byte[] { 0x4E, 0x4F, 0x54, 0x20, 0x49, 0x50, 0x53 });
         Assert.Contains("Not a valid IPS file.", log);
         Assert.Equal(0, File.ReadAllBytes(Path.Combine(dir, "test.smc"))[0x78000]);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void ToRomStopsWhenTheAssemblerCannotRun()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "smart-asm-" + Guid.NewGuid());
+        string log = ToRom(dir, new byte[] { 0x50, 0x41, 0x54, 0x43, 0x48, 0x45, 0x4F, 0x46 }, "no-such-assembler.exe");
+        Assert.Contains("Could not write the ROM.", log);
+        Assert.Contains(".asm could not be assembled", log);
+        Assert.Equal(0, File.ReadAllBytes(Path.Combine(dir, "test.smc"))[0x7FDC]); // not saved: no checksum
         Directory.Delete(dir, true);
     }
 }

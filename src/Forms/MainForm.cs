@@ -86,9 +86,10 @@ namespace SuperMetroidAutoRepointTool
 
         public void FromROMToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            ROM rom = null;
             try
             {
-                ROM rom = new ROM(config.projectConfig.ROMfile);
+                rom = new ROM(config.projectConfig.ROMfile);
                 roomgraph = new RoomGraph(rom);
                 roomgraph.LoadRoomNames(rom);
                 rom.CloseROM();
@@ -96,6 +97,7 @@ namespace SuperMetroidAutoRepointTool
             }
             catch (Exception ex)
             {
+                rom?.CloseROM();
                 Logger.error("Could not load the ROM.", ex);
             }
         }
@@ -178,10 +180,11 @@ namespace SuperMetroidAutoRepointTool
 
         public void ToROMToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            ROM rom = null;
             try
             {
                 ProjectConfig project = config.projectConfig;
-                ROM rom = new ROM(project.ROMfile);
+                rom = new ROM(project.ROMfile);
                 // The project's assembly: its space is kept out of allocation, its bytes are written last.
                 ASMcollection asm = null;
                 string asmdir = Path.Combine(ProjectPath("Assembly"), "ASM");
@@ -209,6 +212,7 @@ namespace SuperMetroidAutoRepointTool
             }
             catch (Exception ex)
             {
+                rom?.CloseROM();
                 Logger.error("Could not write the ROM.", ex);
             }
         }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 
 using static SuperMetroidAutoRepointTool.Forms.Logger.Logger;
 
@@ -20,16 +21,18 @@ namespace SuperMetroidAutoRepointTool
             Stopwatch timer = new Stopwatch();
             timer.Start();
             DirectoryInfo ASMdir;
+            FileInfo[] files;
             try
             {
                 ASMdir = new DirectoryInfo(strASMdir);
+                files = ASMdir.GetFiles();
             }
             catch (Exception ex)
             {
                 error("Could not load ASM folder.", ex);
                 return;
             }
-            foreach (FileInfo file in ASMdir.GetFiles())
+            foreach (FileInfo file in files)
             {
                 if (file.Extension.Equals(".asm", StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -43,6 +46,10 @@ namespace SuperMetroidAutoRepointTool
             foreach (ASMfile asm in ASM)
             {
                 while (!asm.IsReady()) ;
+                if (asm.failure != null)
+                {
+                    throw new InvalidOperationException(asm.name + " could not be assembled: " + asm.failure.Message, asm.failure);
+                }
                 if (!suppressOut)
                 {
                     foreach (string output in asm.output)
@@ -174,6 +181,7 @@ namespace SuperMetroidAutoRepointTool
         public string name;
         public Interval<Address> interval = new Interval<Address>();
         public List<string> output = new List<string>();
+        public Exception failure;
         private byte[] bin = new byte[0x40_0000];
         private bool ready = false;
         private object readyLock = new object();
@@ -183,7 +191,19 @@ namespace SuperMetroidAutoRepointTool
             name = asmfile.Name;
             Thread testThread = new Thread(() =>
             {
-                GetAssembly(assembler,asmfile);
+                try
+                {
+                    GetAssembly(assembler,asmfile);
+                }
+                catch (Exception ex)
+                {
+                    // a file that could not be assembled is ready too, with what kept it, or its waiters would spin forever
+                    lock (readyLock)
+                    {
+                        failure = ex;
+                        ready = true;
+                    }
+                }
             });
             testThread.Start();
         }
@@ -222,13 +242,16 @@ namespace SuperMetroidAutoRepointTool
                 startInfo.RedirectStandardError = true;
                 using (Process testProc = Process.Start(startInfo))
                 {
+                    // stderr is read beside stdout: an assembler that fills the stderr pipe would wait forever
+                    Task<string> stderr = testProc.StandardError.ReadToEndAsync();
                     while (!testProc.StandardOutput.EndOfStream)
                     {
                         output.Add("  " + testProc.StandardOutput.ReadLine());
                     }
-                    while (!testProc.StandardError.EndOfStream)
+                    StringReader errors = new StringReader(stderr.Result);
+                    while (errors.Peek() != -1)
                     {
-                        output.Add("  " + testProc.StandardError.ReadLine());
+                        output.Add("  " + errors.ReadLine());
                     }
                     testProc.WaitForExit();
                 }
