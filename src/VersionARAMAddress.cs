@@ -89,7 +89,7 @@ namespace SuperMetroidAutoRepointTool
         }
         public static ARAMAddress operator -(int offset, ARAMAddress adr)
         {
-            return adr + -offset;
+            return new ARAMAddress() + (offset - adr.address);
         }
         public static ARAMAddress Max(ARAMAddress adr1, ARAMAddress adr2)
         {

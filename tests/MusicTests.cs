@@ -110,6 +110,14 @@ public class MusicTests
             Assert.Equal(2, Field<ListBox>(editor, "instrumentDefinitionListBox").Items.Count);
             Call(editor, "saveSegmentButton_Click");
             Assert.Equal(raw.Skip(raw.Length - 20), list.BGM[0].getRawData().Skip(raw.Length - 20));
+
+            // An instrument's decay and sustain mode are edited apart.
+            object instrument = Field<ListBox>(editor, "instrumentDefinitionListBox").Items[0];
+            PropertyDescriptorCollection adsr = TypeDescriptor.GetProperties(instrument);
+            adsr["Decay"].SetValue(instrument, (byte)7);
+            Assert.Equal(Instrument.ADSRSustainType.LinearDecreasing, adsr["SustainMode"].GetValue(instrument));
+            adsr["SustainMode"].SetValue(instrument, Instrument.ADSRSustainType.ExponentiallyDecreasing);
+            Assert.Equal((byte)7, adsr["Decay"].GetValue(instrument));
         }
     }
 
@@ -145,7 +153,66 @@ public class MusicTests
             new byte[] { 0x50, 0x58 }.CopyTo(saved, 4 + 24);
             new byte[] { 0xA4, 0x00, 0xC9, 0xF9, 0x00, 0x00, 0xA6, 0x00 }.CopyTo(saved, 4 + 40);
             Assert.Equal(saved, list.BGM[0].getRawData().Take(saved.Length));
+
+            // A copied instruction pasted twice gives two instructions, each edited on its own.
+            grid.ClearSelection();
+            grid.Rows[6].Selected = true;
+            Call(editor, "copyChannelInstructionButton_Click");
+            for (int i = 0; i < 2; i++)
+            {
+                grid.ClearSelection();
+                grid.Rows[6].Selected = true;
+                Call(editor, "pasteChannelInstructionButton_Click");
+            }
+            note.SetValue(grid.Rows[6].Cells[2].Value, note.Converter.ConvertFrom("E♮4"));
+            Assert.Equal("Slur to D♮4", grid.Rows[7].Cells[2].Value.ToString());
+
+            // Loop up on the song's first sheet loops it where it stands; deleting every instruction leaves the song a stop.
+            TreeView tree = Field<TreeView>(editor, "songStructureTreeView");
+            object songList = Field<object>(editor, "songList");
+            Song song = ((List<Song>)songList.GetType().GetField("songs").GetValue(songList))[0];
+            SongInstruction first = song.instructions[0];
+            tree.SelectedNode = tree.Nodes[0];
+            Call(editor, "loopUpToolStripMenuItem_Click");
+            Assert.Equal(new[] { SongInstructionType.Play, SongInstructionType.Loop, SongInstructionType.Play, SongInstructionType.Stop },
+                song.instructions.Select(i => i.getInstructionType()).ToArray());
+            Assert.Same(first, song.instructions[0]);
+            foreach (TreeNode node in new[] { tree.Nodes[0].Nodes[0], tree.Nodes[1], tree.Nodes[2] })
+            {
+                tree.SelectedNode = node;
+                Call(editor, "deleteSongInstructionButton_Click");
+            }
+            Assert.Equal(new[] { SongInstructionType.Stop }, song.instructions.Select(i => i.getInstructionType()).ToArray());
         }
+    }
+
+    [Fact]
+    public void SampleEditorSavesASampleThatEndsAnotherAsItsTail()
+    {
+        // A zero-length segment (an instrument list saved empty) is not listed; sample 1 is the last chunk of sample 0.
+        MusicCollection collection = new MusicCollection();
+        collection.dataSegments = new List<MusicCollectionSegment> {
+            Segment(0x6C90, null),
+            Segment(0x6D60, new byte[] { 0x16, 0xB5, 0x16, 0xB5, 0x1F, 0xB5, 0x1F, 0xB5 }),
+            Segment(0xB516, new byte[] { 0xB0, 1, 2, 3, 4, 5, 6, 7, 8, 0xB3, 9, 10, 11, 12, 13, 14, 15, 16 }),
+            Segment(0x0000, null) };
+        MusicCollectionList list = new MusicCollectionList();
+        list.BGM.Add(collection);
+        byte[] raw = collection.getRawData();
+        using (MusicEditor editor = new MusicEditor())
+        {
+            editor.initData(list);
+            editor.Show();
+            Assert.Equal(2, Field<ListBox>(editor, "sampleListBox").Items.Count);
+            Call(editor, "saveSegmentButton_Click");
+            Assert.Equal(raw, collection.getRawData());
+        }
+
+        // A sample file that stops short of a whole chunk is read to its end, the last chunk filled out.
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllBytes(file, new byte[] { 0xB0, 1, 2, 3, 4, 5, 6, 7, 8, 0xB0, 9 });
+        Assert.Equal(18, new SampleDef(file).Length);
+        System.IO.File.Delete(file);
     }
 
     [Fact]

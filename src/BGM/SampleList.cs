@@ -201,7 +201,7 @@ namespace SuperMetroidAutoRepointTool.BGM
                 return false;
             for (int i = other.sampleData.sampleBRR.Count - 1; i >= 0 ; --i)
                 for (int j = 0; j < 9; ++j)
-                    if (other.sampleData.sampleBRR[i].data[j] != this.sampleData.sampleBRR[i].data[j])
+                    if (other.sampleData.sampleBRR[i].data[j] != this.sampleData.sampleBRR[i + this.sampleData.sampleBRR.Count - other.sampleData.sampleBRR.Count].data[j])
                         return false;
             return true;
         }
@@ -279,7 +279,7 @@ namespace SuperMetroidAutoRepointTool.BGM
         public BRRChunk(byte[] BRRdata, ushort offset)
         {
             this.address = new ARAMAddress(offset);
-            for (int i = 0; i < 9; i++)
+            for (int i = 0; i < 9 && offset + i < BRRdata.Length; i++)
                 data[i] = BRRdata[offset + i];
         }
 

@@ -426,8 +426,8 @@ namespace SuperMetroidAutoRepointTool.BGM
         [Description("Select between using ADSR or Gain modes. Only one is used as a time.")]
         public ADSRSustainType SustainMode
         {
-            get { return (ADSRSustainType)(adsr0 & 0x10); }
-            set { if (value == ADSRSustainType.ExponentiallyDecreasing) adsr0 |= 0x10; else adsr0 &= 0xEF; }
+            get { return (ADSRSustainType)(adsr1 & 0x10); }
+            set { if (value == ADSRSustainType.ExponentiallyDecreasing) adsr1 |= 0x10; else adsr1 &= 0xEF; }
         }
 
         public enum ADSRSustainType : int

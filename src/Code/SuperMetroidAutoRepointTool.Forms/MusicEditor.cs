@@ -10,6 +10,8 @@ namespace SuperMetroidAutoRepointTool.Forms {
     public partial class MusicEditor : Form {
         private MusicCollectionList musicCollections;
         private SongList songList;
+        // Index in the collection's dataSegments of each segment listed in segmentListBox (zero-length segments are not listed)
+        private List<int> segmentIndices = new List<int>();
 
         private const int INSTRUCTION_GRID_CELL_INDEX = 2;
 
@@ -77,8 +79,12 @@ namespace SuperMetroidAutoRepointTool.Forms {
 
         private void musicCollectionListBox_SelectedIndexChanged(object sender, EventArgs e) {
             segmentListBox.Items.Clear();
+            segmentIndices.Clear();
+            int index = -1;
             foreach (var segment in musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments) {
+                index++;
                 if (segment.segmentLength != 0) {
+                    segmentIndices.Add(index);
 
                     string description = "";
                     foreach (SegmentAreas area in getSegmentAreas(segment)) {
@@ -124,7 +130,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
                 return;
             }
 
-            MusicCollectionSegment segment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentListBox.SelectedIndex];
+            MusicCollectionSegment segment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentIndices[segmentListBox.SelectedIndex]];
 
             List<SegmentAreas> areas = getSegmentAreas(segment);
             if (areas.Count != 1) {
@@ -283,7 +289,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
         private List<SegmentAreas> getSegmentAreas(MusicCollectionSegment segment) {
             List<SegmentAreas> areas = new List<SegmentAreas>();
             foreach (var entry in segmentProperties) {
-                if (entry.Value.interval.IsIntersect(new Interval<ARAMAddress>(new ARAMAddress(segment.targetARAMaddress), new ARAMAddress((ushort)(segment.targetARAMaddress + segment.segmentLength))))) {
+                if (entry.Value.interval.IsIntersect(new Interval<ARAMAddress>(new ARAMAddress(segment.targetARAMaddress), new ARAMAddress((ushort)(segment.targetARAMaddress + segment.segmentLength - 1))))) {
                     areas.Add(entry.Key);
                 }
             }
@@ -377,9 +383,9 @@ namespace SuperMetroidAutoRepointTool.Forms {
                 }
             }
 
-            SongInstruction stopSong = instructions.Last();
+            SongInstruction stopSong = instructions.LastOrDefault();
 
-            if (!stopSong.isStop()) {
+            if (stopSong == null || !stopSong.isStop()) {
                 stopSong = new SongInstruction(0, new ARAMAddress());
                 instructions.Add(stopSong);
                 var treeNode = songStructureTreeView.Nodes.Add(stopSong.ToString());
@@ -394,7 +400,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
                 row => row.Cells[INSTRUCTION_GRID_CELL_INDEX].Value
             ).ToList();
 
-            MusicCollectionSegment musicCollectionSegment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentListBox.SelectedIndex];
+            MusicCollectionSegment musicCollectionSegment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentIndices[segmentListBox.SelectedIndex]];
 
             Interval<ARAMAddress> dataSegmentInterval = new Interval<ARAMAddress>(
                 new ARAMAddress(musicCollectionSegment.targetARAMaddress),
@@ -482,14 +488,14 @@ namespace SuperMetroidAutoRepointTool.Forms {
                 }
             }
 
-            musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentListBox.SelectedIndex] = musicCollectionSegment;
+            musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentIndices[segmentListBox.SelectedIndex]] = musicCollectionSegment;
         }
 
         private void saveSegmentButton_Click(object sender, EventArgs e) {
             if (segmentEditorTabContianer.SelectedTab == noteDataEditorTab) {
                 saveSongNoteData();
             } else if (segmentEditorTabContianer.SelectedTab == instrumentEditorTab) {
-                MusicCollectionSegment musicCollectionSegment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentListBox.SelectedIndex];
+                MusicCollectionSegment musicCollectionSegment = musicCollections.BGM[musicCollectionListBox.SelectedIndex].dataSegments[segmentIndices[segmentListBox.SelectedIndex]];
 
                 InstrumentList instrumentList = new InstrumentList();
                 foreach (object instrument in instrumentDefinitionListBox.Items) {
@@ -622,10 +628,10 @@ namespace SuperMetroidAutoRepointTool.Forms {
             if (copyChannelInstruction != null) {
                 if (channelAssemblyGridView.SelectedRows.Count == 1) {
                     int rowIndex = channelAssemblyGridView.SelectedRows[0].Index;
-                    channelAssemblyGridView.Rows.Insert(rowIndex, "", "", copyChannelInstruction);
+                    channelAssemblyGridView.Rows.Insert(rowIndex, "", "", ChannelInstruction.of(copyChannelInstruction));
                     channelAssemblyGridView.Rows[rowIndex].Selected = true;
                 } else {
-                    channelAssemblyGridView.Rows.Add("", "", copyChannelInstruction);
+                    channelAssemblyGridView.Rows.Add("", "", ChannelInstruction.of(copyChannelInstruction));
                     channelAssemblyGridView.Rows[channelAssemblyGridView.RowCount - 1].Selected = true;
                 }
             }
@@ -818,7 +824,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
                         TreeNode selectedNode = songStructureTreeView.SelectedNode;
                         int index = selectedNode.Index;
                         songStructureTreeView.Nodes.RemoveAt(index);
-                        TreeNode newLoopNode = songStructureTreeView.Nodes.Add(newLoop.ToString());
+                        TreeNode newLoopNode = songStructureTreeView.Nodes.Insert(index, newLoop.ToString());
                         newLoopNode.Tag = newLoop;
                         newLoopNode.Nodes.Add(selectedNode);
                         songStructureTreeView.SelectedNode = selectedNode;
