@@ -45,4 +45,38 @@ public class MusicXmlTests
             preamble + "Use instrument 24 | Length/volume 18 | Play C♮4 | Rest | Length/volume 30 | Play F♯4",
             preamble + "Use instrument 24 | Length/volume 18 | Play E♮4 | Rest | Length/volume 30 | Rest" }, channels);
     }
+
+    static string Score(params string[] notes)
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "<score-partwise><part id=\"P1\"><measure number=\"1\"><attributes><divisions>4</divisions></attributes>"
+            + string.Concat(notes.Select(n => "<note>" + n + "<duration>16</duration></note>")) + "</measure></part></score-partwise>");
+        return file;
+    }
+
+    [Fact]
+    public void ChordsOfEveryStaffAreReadAndMoreThanEightNotesAtOnceAreRefused()
+    {
+        MethodInfo parse = typeof(ImportMusicForm).GetMethod("Parse", Any);
+        // Staff one's note comes first in the measure; staff two's chord still gives two parts.
+        string twoStaves = Score("<pitch><step>C</step><octave>4</octave></pitch><staff>1</staff>",
+            "<pitch><step>C</step><octave>3</octave></pitch><staff>2</staff>", "<chord/><pitch><step>E</step><octave>3</octave></pitch><staff>2</staff>");
+        Assert.Equal(3, ((IList)parse.Invoke(null, new object[] { twoStaves })).Count);
+
+        // Nine notes at once need nine channels: the import is refused, with its reason, and adds nothing.
+        string nine = Score(new[] { "C", "D", "E", "F", "G", "A", "B", "C", "D" }.Select((step, i) =>
+            (i == 0 ? "" : "<chord/>") + "<pitch><step>" + step + "</step><octave>" + (i < 7 ? 4 : 5) + "</octave></pitch>").ToArray());
+        MusicCollectionList list = MusicTests.Collections();
+        using (ImportMusicForm form = new ImportMusicForm())
+        {
+            typeof(ImportMusicForm).GetMethod("initData", Any).Invoke(form, new object[] { list });
+            typeof(ImportMusicForm).GetField("parts", Any).SetValue(form, parse.Invoke(null, new object[] { nine }));
+            Exception refused = Assert.Throws<TargetInvocationException>(() =>
+                typeof(ImportMusicForm).GetMethod("saveBGMButton_Click", Any).Invoke(form, new object[] { null, null })).InnerException;
+            Assert.Equal("Can't support more than eight notes playing at once.", refused.Message);
+        }
+        Assert.Equal(2, list.BGM.Count);
+        File.Delete(twoStaves);
+        File.Delete(nine);
+    }
 }

@@ -103,7 +103,7 @@ namespace SuperMetroidAutoRepointTool.Forms
 					note noteItem;
 					if ((noteItem = item as note) != null)
 					{
-						if (int.Parse(noteItem.staff ?? "1") != staffIndex) break;
+						if (int.Parse(noteItem.staff ?? "1") != staffIndex) continue;
 						if (noteItem.ItemsElementName.Any(n => n == ItemsChoiceType1.chord))
 						{
 							subPartIndex++;
@@ -307,6 +307,8 @@ namespace SuperMetroidAutoRepointTool.Forms
 						}
 					}
 				}
+				if (channel == -1)
+					throw new Exception("Can't support more than eight notes playing at once.");
 				timeAvailable[channel].RemoveInterval(interval.Item2);
 				foreach (noteEvent note in parts[interval.Item1])
 					if (interval.Item2.Contains(note.timeIndex))
@@ -365,7 +367,7 @@ namespace SuperMetroidAutoRepointTool.Forms
 				}
 				organizedMusic = organizedMusic.Select(c => c.Count <= 0 ? null : c).ToArray();
 			}
-			double endTime = parts[0].Last().timeIndex + parts[0].Last().duration;
+			double endTime = parts.Max(p => p.Last().timeIndex + p.Last().duration);
 			foreach (var channel in organizedMusic)
 			{
 				if (channel == null) continue;
