@@ -264,7 +264,7 @@ namespace SuperMetroidAutoRepointTool
 
         static public Address operator -(int offset, Address adr)
         {
-            return adr + (-offset);
+            return new Address(0u, true) + (offset - (int)adr.GetAddressPC());
         }
 
         static public Address Max(Address adr1, Address adr2)
