@@ -48,6 +48,26 @@ public class RomTests
         }
         Assert.Equal(File.ReadAllBytes(Path.Combine(TestProject.Source, "Music", "00.bin")), File.ReadAllBytes(Path.Combine(dir, "Music", "00.bin")));
         Assert.Equal(File.ReadAllBytes(Path.Combine(TestProject.Source, "Tilesets", "SCE", "00", "tileset.gfx")), File.ReadAllBytes(Path.Combine(dir, "Tilesets", "SCE", "00", "tileset.gfx")));
+
+        // Area 7's name and map station pointers lead nowhere: its map is written without them.
+        byte[] image = File.ReadAllBytes(Path.Combine(dir, "test.smc"));
+        foreach (uint pointer in new uint[] { 0x82A00E, 0x82972D })
+            image[new Address(pointer).GetAddressPC()] = image[new Address(pointer).GetAddressPC() + 1] = 0;
+        File.WriteAllBytes(Path.Combine(dir, "test.smc"), image);
+        Assert.Equal(0, RunConsole("export", dir));
+        XmlDocument map = new XmlDocument();
+        map.Load(Path.Combine(dir, "Maps", "areamap.7.xml"));
+        Assert.Equal("", map["Map"]["AreaName"].InnerText.Trim());
+
+        // Two doors with the same door ASM: the code is allocated once, both doors point at it.
+        XmlDocument room = new XmlDocument();
+        room.Load(Path.Combine(dir, "Rooms", "LANDING SITE.xml"));
+        XmlNode doors = room.SelectSingleNode("/Room/Doors");
+        doors.AppendChild(doors.FirstChild.CloneNode(true));
+        room.Save(Path.Combine(dir, "Rooms", "LANDING SITE.xml"));
+        Assert.Equal(0, RunConsole("import", dir));
+        Assert.Single(MainForm.roomgraph.ASMlist);
+        Assert.Single(MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE").doorlist.doors.Select(d => d.doorcode).Distinct());
         Directory.Delete(dir, true);
     }
 

@@ -195,6 +195,16 @@ public class TreeTests
             room = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE");
             Assert.All(room.statelist.states, s => Assert.Equal(((byte)room.width).ToString("X"), s.state.leveldata.GetXML(new XmlDocument()).GetAttribute("Width")));
             Assert.All(room.statelist.states, s => Assert.Equal(room.width * room.height, s.state.scrolldata.data.Length));
+
+            // Read back where the rooms don't fit (logged): the door ASM has no address yet; Add Save still finds a door in.
+            MainForm.config.projectConfig.roomspace = new Interval<Address>();
+            MainForm.consoleout = true; // logs the warning in place of its message box, and leaves the tree
+            form.FromXMLToolStripMenuItem_Click(null, null);
+            MainForm.consoleout = false;
+            form.RefreshTree();
+            room = MainForm.roomgraph.rooms.First(r => r.name == "LANDING SITE");
+            Click(form, room.saverooms, form.btnAdd);
+            Assert.NotNull(room.saverooms.saves.Single().indoor);
         }
         Directory.Delete(dir, true);
     }

@@ -245,6 +245,7 @@ namespace SuperMetroidAutoRepointTool
             {
                 this.areaName = rom.ReadByteArray(ptr, 24);
             }
+            else this.areaName = new byte[0];
             ptro = new Address(rom.ReadShort(new Address(0x82BB4Cu), 0), 0x82);
             ptr = new Address(rom.ReadShort(ptro + (area * 2), 0), 0x82);
             areaLabelList = ptr.Valid() ? new AreaLabelList(rom, ptr) : new AreaLabelList();
@@ -253,6 +254,7 @@ namespace SuperMetroidAutoRepointTool
             {
                 this.mapStationData = rom.ReadByteArray(ptr, 0x100);
             }
+            else this.mapStationData = new byte[0];
             ptr = new Address(rom.ReadShort(new Address(0x82C7CBu + area * 2u), 0), 0x82);
             bossIconList = ptr.Valid() ? new MapIconList(rom, ptr) : new MapIconList();
             ptr = new Address(rom.ReadShort(new Address(0x82C7DBu + area * 2u), 0), 0x82);

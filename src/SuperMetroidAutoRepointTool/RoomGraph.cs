@@ -790,17 +790,22 @@ namespace SuperMetroidAutoRepointTool
                 foreach (Door door in room.doorlist.doors)
                     if (door.doorASM != null)
                     {
+                        bool dupe = false;
                         foreach (ASMrom asm in ASMlist)
                             if (door.doorASM.Equals(asm))
                             {
                                 door.doorASM.address = asm.address;
                                 door.doorcode = door.doorASM.address;
+                                dupe = true;
                                 break;
                             }
                         // Just in case it wasn't a dupe...
-                        door.doorASM.address = roomallocator.Allocate(door.doorASM.GetROMsize());
-                        door.doorcode = door.doorASM.address;
-                        ASMlist.Add(door.doorASM);
+                        if (!dupe)
+                        {
+                            door.doorASM.address = roomallocator.Allocate(door.doorASM.GetROMsize());
+                            door.doorcode = door.doorASM.address;
+                            ASMlist.Add(door.doorASM);
+                        }
                     }
                             
             // Allocate demos

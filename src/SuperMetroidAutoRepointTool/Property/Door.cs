@@ -181,7 +181,7 @@ namespace SuperMetroidAutoRepointTool
             if (((this.toroom == null && comp.toroom == null) && ((toroomadress != null && toroomadress.Equals(comp.toroomadress)) || toroomadress == null && comp.toroomadress == null) && (toroomarea == comp.toroomarea && toroomindex == comp.toroomindex)
                   || this.toroom != null && this.toroom == comp.toroom)
                 && this.bitflag == comp.bitflag && this.direction == comp.direction && (byte)this.tilex == (byte)comp.tilex && (byte)this.tiley == (byte)comp.tiley && this.screenx == comp.screenx
-                && this.screeny == comp.screeny && this.distance == comp.distance && doorcode.Equals(comp.doorcode)
+                && this.screeny == comp.screeny && this.distance == comp.distance && (doorcode != null && doorcode.Equals(comp.doorcode) || doorcode == null && comp.doorcode == null)
                 && (doorASM == null || doorASM.Equals((object)comp.doorASM)))
             {
                 return true;
