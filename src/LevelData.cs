@@ -288,11 +288,11 @@ namespace SuperMetroidAutoRepointTool
         {
             // Make all new LevelData rooms Layer 2
             layer2 = true;
-            screendata = new LevelScreen[height][];
-            for (int x = 0; x < height; x++)
+            screendata = new LevelScreen[width][];
+            for (int x = 0; x < width; x++)
             {
-                screendata[x] = new LevelScreen[width];
-                for (int y = 0; y < width; y++)
+                screendata[x] = new LevelScreen[height];
+                for (int y = 0; y < height; y++)
                 {
                     screendata[x][y] = new LevelScreen();
                 }

@@ -80,7 +80,7 @@ namespace SuperMetroidAutoRepointTool
             ScrollData c = (ScrollData)o;
 
             if ((data == null) && (c.data == null))
-                return true;
+                return dataconst == c.dataconst;
             if ((data != null) && (c.data != null))
                 return Enumerable.SequenceEqual(data, c.data);
             return false;

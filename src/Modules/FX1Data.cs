@@ -136,7 +136,7 @@ namespace SuperMetroidAutoRepointTool
                 return false;
 
             FX1Data fx1 = (FX1Data)o;
-            return (((fromdoor == null && fx1.fromdoor == null && ((fromdooraddress != null && fromdooraddress.Equals(fx1.fromdooraddress)) || (fromdooraddress == null && fx1.fromdooraddress == null)) && fromroomarea == fx1.fromroomarea && fromroomindex == fx1.fromroomindex) ||
+            return (((fromdoor == null && fx1.fromdoor == null && ((fromdooraddress != null && fromdooraddress.Equals(fx1.fromdooraddress)) || (fromdooraddress == null && fx1.fromdooraddress == null)) && fromroomarea == fx1.fromroomarea && fromroomindex == fx1.fromroomindex && fromdoorindex == fx1.fromdoorindex) ||
                     (fromdoor != null && fromdoor.Equals(fx1.fromdoor))) &&
                 surfacestart == fx1.surfacestart &&
                 surfacenew == fx1.surfacenew &&

@@ -315,8 +315,8 @@ namespace SuperMetroidAutoRepointTool
         public SaveRoom(ROM rom, Address address) : base(address)
         {
             indoor = null;
-            this.indooraddress = new Address(rom.ReadShort(address, 0), 0x83);
-            this.thisroomaddress = new Address(rom.ReadShort(address, 2), 0x83);
+            this.indooraddress = new Address(rom.ReadShort(address, 2), 0x83);
+            this.thisroomaddress = new Address(rom.ReadShort(address, 0), 0x8F);
             this.unused = rom.ReadShort(address, 4);
             this.screenx = rom.ReadShort(address, 6);
             this.screeny = rom.ReadShort(address, 8);

@@ -27,8 +27,8 @@ namespace SuperMetroidAutoRepointTool {
         public override ushort GetROMsize() { return (ushort)(name == null ? 1 : name.Length + 1); }
         public override void GetROMdata(byte[] data, ushort index) {
             if (name != null) {
-                ROM.ByteToArray(data, 0, (byte)name.Length);
-                ushort pos = 1;
+                ROM.ByteToArray(data, index, (byte)name.Length);
+                ushort pos = (ushort)(index + 1);
                 foreach (char ch in name) {
                     ROM.ByteToArray(data, pos, (byte)ch);
                     pos++;
