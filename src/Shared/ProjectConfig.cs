@@ -105,14 +105,14 @@ namespace SuperMetroidAutoRepointTool
 
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
+            string configfile = Path.Combine(projectpath, "config.xml");
             try
             {
-                xmlDoc.Load(Path.Combine(projectpath, "config.xml"));
+                xmlDoc.Load(configfile);
             }
             catch (Exception ex)
             {
                 Logger.error("Project Config file could not be loaded. Generating file.");
-                string configfile = Path.Combine(projectpath, "config.xml");
                 if (File.Exists(configfile))
                 {
                     // a file that is there but does not parse is kept for the user to mend, not lost to the generated one
