@@ -33,7 +33,7 @@ namespace SuperMetroidAutoRepointTool
 
         public DoubleAsInt Add(int offset)
         {
-            return (DoubleAsInt)this + offset;
+            return this + offset;
         }
 
         public int Diff(DoubleAsInt other)
