@@ -265,7 +265,7 @@ namespace SuperMetroidAutoRepointTool {
                 new Interval<Address>().Allocate(0);
                 AssertFail();
             }
-            catch (ArgumentException ignored1) { }
+            catch (ArgumentException ignored) { }
             try { new Interval<Address>().Allocate(1); AssertFail(); }
             catch (OutOfMemoryException ignored) { }
 
@@ -574,8 +574,7 @@ namespace SuperMetroidAutoRepointTool {
                     }
                 }
                 else { //link
-                    Interval<T> a = new Interval<T>(this);
-                    this.next = a;
+                    this.next = new Interval<T>(this);
                     this.start = Start;
                     this.end = End;
                 }
@@ -738,7 +737,7 @@ namespace SuperMetroidAutoRepointTool {
 
         public bool IsIntersect(T adr, ushort size) {
             if (size == 0) { return false; }
-            return this.IsIntersect(new Interval<T>(adr, adr.Add((int)(size - 1))));
+            return this.IsIntersect(new Interval<T>(adr, adr.Add(size - 1)));
         }
 
         public bool IsIntersect(T start, T end) {
