@@ -183,9 +183,9 @@ namespace SuperMetroidAutoRepointTool
                                 {
                                     // Find the door with the address. (in rooms parse)
                                     bool found = false;
-                                    foreach (Room door in rooms)
+                                    foreach (Room room in rooms)
                                     {
-                                        foreach (Door opendoor in door.doorlist.doors)
+                                        foreach (Door opendoor in room.doorlist.doors)
                                         {
                                             if (opendoor.address.Equals(inAd))
                                             {
@@ -377,7 +377,7 @@ namespace SuperMetroidAutoRepointTool
             mapdataallocator.ClearROM(rom);
 
 			// Start with the hardware tileset pointer table
-            B(tilesets, rom);
+            WriteObject(tilesets, rom);
 
             // Write extra CRE tileset data if appropriate
             if (tilesets.multiCRE)
@@ -387,9 +387,9 @@ namespace SuperMetroidAutoRepointTool
 
                 foreach (GFX.Tileset t in tilesets.CRE)
                 {
-                    B(t, rom);
-                    B(t.GFXtable, rom);
-                    B(t.tiletable, rom);
+                    WriteObject(t, rom);
+                    WriteObject(t.GFXtable, rom);
+                    WriteObject(t.tiletable, rom);
                 }
             }
             else
@@ -403,8 +403,8 @@ namespace SuperMetroidAutoRepointTool
                 rom.WriteShort(new Address(0x82E797), tilesets.CRE.First().GFXtable.address.GetShortAddressSNES(), 4);
                 rom.WriteByte(new Address(0x82E797), tilesets.CRE.First().GFXtable.address.GetBankSNES(), 0);
 
-                B(tilesets.CRE.First().GFXtable, rom);
-                B(tilesets.CRE.First().tiletable, rom);
+                WriteObject(tilesets.CRE.First().GFXtable, rom);
+                WriteObject(tilesets.CRE.First().tiletable, rom);
             }
 
             // Redirect the Secondary Tileset Pointer
@@ -413,10 +413,10 @@ namespace SuperMetroidAutoRepointTool
             // Write all secondary tilesets
             foreach (GFX.Tileset tile in tilesets.SCE)
             {
-                B(tile, rom);
-                B(tile.GFXtable, rom);
-                B(tile.tiletable, rom);
-                B(tile.palette, rom);
+                WriteObject(tile, rom);
+                WriteObject(tile.GFXtable, rom);
+                WriteObject(tile.tiletable, rom);
+                WriteObject(tile.palette, rom);
             }
 
             rom.WriteShort(new Address((ushort)0xFFFE, (byte)0x83), 0);
@@ -430,38 +430,38 @@ namespace SuperMetroidAutoRepointTool
 
             // Write all ASM
             foreach (ASMrom asm in ASMlist)
-                B(asm, rom);
+                WriteObject(asm, rom);
 
             // Write the rooms.
             foreach (Room room in rooms)
             {
-                B(room, rom);
+                WriteObject(room, rom);
                 // Write door lists.
-                B(room.doorlist, rom);
+                WriteObject(room.doorlist, rom);
                 foreach (Door door in room.doorlist.doors)
-                    B(door, rom);
+                    WriteObject(door, rom);
 
 				// Write states.
                 foreach (StateContainer state in room.statelist.states)
                 {
-                    B(state.state.leveldata, rom);
-                    B(state.state.enemylist, rom);
-                    B(state.state.enemytypes, rom);
-                    B(state.state.FX1list, rom);
-                    B(state.state.plmlist, rom);
-                    B(state.state.scrolldata, rom);
-                    B(state.state.scrolldata, rom);
+                    WriteObject(state.state.leveldata, rom);
+                    WriteObject(state.state.enemylist, rom);
+                    WriteObject(state.state.enemytypes, rom);
+                    WriteObject(state.state.FX1list, rom);
+                    WriteObject(state.state.plmlist, rom);
+                    WriteObject(state.state.scrolldata, rom);
+                    WriteObject(state.state.scrolldata, rom);
 
                     foreach (PLM plm in state.state.plmlist.PLMs)
                         if (plm.scrolldata != null)
-                            B(plm.scrolldata, rom);
+                            WriteObject(plm.scrolldata, rom);
                 }
 
                 // Write save rooms
                 // Save Room Header
                 foreach (SaveRoom saves in room.saverooms.saves)
                 {
-                    B(saves, rom);
+                    WriteObject(saves, rom);
 
                     if ((room.area == 0 && saves.saveindex == 18) && rom.ReadByte(new Address(0xA2A814), 0) == 0xAD)
                     {
@@ -488,37 +488,37 @@ namespace SuperMetroidAutoRepointTool
                 if (areamaps[i] != null)
                 {
                     areamaps[i].SaveToRom(rom);
-                    B(areamaps[i].areaLabelList, rom);
-                    B(areamaps[i].bossIconList, rom);
-                    B(areamaps[i].missileIconList, rom);
-                    B(areamaps[i].energyIconList, rom);
-                    B(areamaps[i].mapIconList, rom);
-                    B(areamaps[i].saveIconList, rom);
+                    WriteObject(areamaps[i].areaLabelList, rom);
+                    WriteObject(areamaps[i].bossIconList, rom);
+                    WriteObject(areamaps[i].missileIconList, rom);
+                    WriteObject(areamaps[i].energyIconList, rom);
+                    WriteObject(areamaps[i].mapIconList, rom);
+                    WriteObject(areamaps[i].saveIconList, rom);
                 }
 
             // Write music
-            B(musicCollections, rom);
+            WriteObject(musicCollections, rom);
             rom.WriteLong(new Address(0x808F73), musicCollections.address.GetLongAddressSNES());
             rom.WriteLong(new Address(0x808F79), musicCollections.address.GetLongAddressSNES() + 1);
             rom.WriteLong(new Address(0x80845D), musicCollections.BGM[0].address.GetLongAddressSNES());
 
             foreach (BGM.MusicCollection c in musicCollections.BGM)
-                B(c, rom);
+                WriteObject(c, rom);
 
 			// Write demo data
             titleDemos.saveToROM(rom);
-            B(titleDemos.demoRoomData, rom);
+            WriteObject(titleDemos.demoRoomData, rom);
             foreach (Demo.DemoRoomDataCollection collection in titleDemos.demoRoomData.demoRoomDataCollectionList)
-                B(collection, rom);
-            B(titleDemos.demoMovieData, rom);
+                WriteObject(collection, rom);
+            WriteObject(titleDemos.demoMovieData, rom);
             foreach (Demo.DemoMovieDataCollection collection in titleDemos.demoMovieData.demoMovieDataCollectionList)
             {
-                B(collection, rom);
+                WriteObject(collection, rom);
 
                 foreach (Demo.DemoMovieData movieData in collection.demoMovieDataList)
                 {
-                    B(movieData.movieInstructionHeader, rom);
-                    B(movieData.movieInstructionHeader.movieInstructionList, rom);
+                    WriteObject(movieData.movieInstructionHeader, rom);
+                    WriteObject(movieData.movieInstructionHeader.movieInstructionList, rom);
                 }
             }
         }
@@ -984,14 +984,14 @@ namespace SuperMetroidAutoRepointTool
         public static List<Exception> errorlog = new List<Exception>();
 
         // Write Array
-        private static void B(ROMObject writer, ROM rom)
+        private static void WriteObject(ROMObject obj, ROM rom)
         {
-            if (writer.duplicate == 255)
+            if (obj.duplicate == 255)
             {
-                ushort size = writer.GetROMsize();
+                ushort size = obj.GetROMsize();
                 byte[] data = new byte[size];
-                writer.GetROMdata(data, 0);
-                rom.WriteByteArray(writer.address, data, size);
+                obj.GetROMdata(data, 0);
+                rom.WriteByteArray(obj.address, data, size);
             }
         }
     }
