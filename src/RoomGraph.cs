@@ -59,7 +59,7 @@ namespace SuperMetroidAutoRepointTool
             {
                 for (short i = 0; i < 8; i++)
                 {
-                    Address temp = new Address(rom.ReadShort(list, (short)(i*14)), (byte)0x8F);
+                    Address temp = new Address(rom.ReadShort(list, (short)(i*14)), 0x8F);
                     if (temp.Valid())
                         roomadds.Push(temp);
                 }
@@ -169,8 +169,8 @@ namespace SuperMetroidAutoRepointTool
                 Address listAdd = AREA_SAVE_LIST[t];
                 for (short x = 0; x < AREA_SAVE_COUNT[t]; x++)
                 {
-                    Address saveAd = new Address(rom.ReadShort(listAdd, (short)(x * 14)), (byte)0x8F);
-                    Address inAd = new Address(rom.ReadShort(listAdd, (short)((x * 14) + 2)), (byte)0x83);
+                    Address saveAd = new Address(rom.ReadShort(listAdd, (short)(x * 14)), 0x8F);
+                    Address inAd = new Address(rom.ReadShort(listAdd, (short)((x * 14) + 2)), 0x83);
                     if (saveAd.Valid())
                     {
                         // Find the room with the address
@@ -419,7 +419,7 @@ namespace SuperMetroidAutoRepointTool
                 WriteObject(tile.palette, rom);
             }
 
-            rom.WriteShort(new Address((ushort)0xFFFE, (byte)0x83), 0);
+            rom.WriteShort(new Address(0xFFFE, 0x83), 0);
 
 			// Clear the save room tables
             for (int i = 0; i < 8; i++)
@@ -950,7 +950,7 @@ namespace SuperMetroidAutoRepointTool
                     if (statecontainer.state.leveldata.duplicate == 255)
                     {
                         Address address = statecontainer.state.leveldata.address;
-                        Address neweradd = statecontainer.state.leveldata.address + (int)statecontainer.state.leveldata.GetROMsize() + (int)buffer;
+                        Address neweradd = statecontainer.state.leveldata.address + statecontainer.state.leveldata.GetROMsize() + buffer;
                         if (!lista.Contains(address))
                             lista.Add(address);
                         if (!lista.Contains(neweradd))
