@@ -148,7 +148,7 @@ namespace SuperMetroidAutoRepointTool
             this.FX2 = new Address(0x8F0000);
             this.plmlist = new PLMlist();
             this.BGdata = new Address(0x8F0000);
-            this.layer1_2 = new Address((UInt16)0x91D3, 0x8F);
+            this.layer1_2 = new Address(0x91D3, 0x8F);
         }
 
         public override bool Equals(Object o)
@@ -162,22 +162,22 @@ namespace SuperMetroidAutoRepointTool
             {
                 return false;
             }
-            RoomState bd = (RoomState)o;
+            RoomState other = (RoomState)o;
 
             return
-                this.leveldata.Equals(bd.leveldata) &&
-                this.GFXset == bd.GFXset &&
-                this.music == bd.music &&
-                this.FX1list.Equals(bd.FX1list) &&
-                this.enemylist.Equals(bd.enemylist) &&
-                this.enemytypes.Equals(bd.enemytypes) &&
-                this.layer2scroll == bd.layer2scroll &&
-                this.scrolldata.Equals(bd.scrolldata) &&
-                this.roomvar == bd.roomvar &&
-                this.FX2.Equals(bd.FX2) &&
-                this.plmlist.Equals(bd.plmlist) &&
-                this.BGdata.Equals(bd.BGdata) &&
-                this.layer1_2.Equals(bd.layer1_2);
+                this.leveldata.Equals(other.leveldata) &&
+                this.GFXset == other.GFXset &&
+                this.music == other.music &&
+                this.FX1list.Equals(other.FX1list) &&
+                this.enemylist.Equals(other.enemylist) &&
+                this.enemytypes.Equals(other.enemytypes) &&
+                this.layer2scroll == other.layer2scroll &&
+                this.scrolldata.Equals(other.scrolldata) &&
+                this.roomvar == other.roomvar &&
+                this.FX2.Equals(other.FX2) &&
+                this.plmlist.Equals(other.plmlist) &&
+                this.BGdata.Equals(other.BGdata) &&
+                this.layer1_2.Equals(other.layer1_2);
         }
         public override void GetROMdata(byte[] data, ushort index)
         {
@@ -405,36 +405,36 @@ namespace SuperMetroidAutoRepointTool
             {
                 return false;
             }
-            SaveRoom bd = (SaveRoom)o;
+            SaveRoom other = (SaveRoom)o;
 
             if (this.thisroom == null)
             {
 
-                if (bd.thisroom != null)
+                if (other.thisroom != null)
                     return false;
 
                 if (this.thisroomaddress == null)
                 {
-                    if (bd.thisroomaddress != null)
+                    if (other.thisroomaddress != null)
                         return false;
                 }
-                else if(!this.thisroomaddress.Equals(bd.thisroomaddress))
+                else if(!this.thisroomaddress.Equals(other.thisroomaddress))
                 {
                     return false;
                 }
             }
-            else if(!Object.ReferenceEquals(this.thisroom, bd.thisroom))
+            else if(!Object.ReferenceEquals(this.thisroom, other.thisroom))
             {
                 return false;
             }
 
             return
-                this.saveindex == bd.saveindex &&
-                this.unused == bd.unused &&
-                this.screenx == bd.screenx &&
-                this.screeny == bd.screeny &&
-                this.samusx == bd.samusx &&
-                this.samusy == bd.samusy;
+                this.saveindex == other.saveindex &&
+                this.unused == other.unused &&
+                this.screenx == other.screenx &&
+                this.screeny == other.screeny &&
+                this.samusx == other.samusx &&
+                this.samusy == other.samusy;
         }
         public override string ToString()
         {
