@@ -112,8 +112,8 @@ namespace SuperMetroidAutoRepointTool
                     case "toroom": toroomarea = Convert.ToByte(element.GetAttribute("area"), 16); toroomindex = Convert.ToByte(element.GetAttribute("index"), 16); break;
                     case "bitflag": bitflag = Convert.ToByte(element.InnerText, 16); break;
                     case "direction": direction = Convert.ToByte(element.InnerText, 16); break;
-                    case "tilex": tilex = (Nibble)Convert.ToByte(element.InnerText, 16); break;
-                    case "tiley": tiley = (Nibble)Convert.ToByte(element.InnerText, 16); break;
+                    case "tilex": tilex = Convert.ToByte(element.InnerText, 16); break;
+                    case "tiley": tiley = Convert.ToByte(element.InnerText, 16); break;
                     case "screenx": screenx = Convert.ToByte(element.InnerText, 16); break;
                     case "screeny": screeny = Convert.ToByte(element.InnerText, 16); break;
                     case "distance": distance = Convert.ToUInt16(element.InnerText, 16); break;
@@ -182,7 +182,7 @@ namespace SuperMetroidAutoRepointTool
                   || this.toroom != null && this.toroom == comp.toroom)
                 && this.bitflag == comp.bitflag && this.direction == comp.direction && (byte)this.tilex == (byte)comp.tilex && (byte)this.tiley == (byte)comp.tiley && this.screenx == comp.screenx
                 && this.screeny == comp.screeny && this.distance == comp.distance && (doorcode != null && doorcode.Equals(comp.doorcode) || doorcode == null && comp.doorcode == null)
-                && (doorASM == null || doorASM.Equals((object)comp.doorASM)))
+                && (doorASM == null || doorASM.Equals(comp.doorASM)))
             {
                 return true;
             }
@@ -213,8 +213,8 @@ namespace SuperMetroidAutoRepointTool
             ROM.ShortAddressToArray(data, index, this.toroom.address);
             ROM.ByteToArray(data, (UInt16)(index + 2), bitflag);
             ROM.ByteToArray(data, (UInt16)(index + 3), direction);
-            ROM.ByteToArray(data, (UInt16)(index + 4), (byte)((((byte)this.screenx) << 4) | (byte)this.tilex));
-            ROM.ByteToArray(data, (UInt16)(index + 5), (byte)((((byte)this.screeny) << 4) | (byte)this.tiley));
+            ROM.ByteToArray(data, (UInt16)(index + 4), (byte)((this.screenx << 4) | (byte)this.tilex));
+            ROM.ByteToArray(data, (UInt16)(index + 5), (byte)((this.screeny << 4) | (byte)this.tiley));
             ROM.ByteToArray(data, (UInt16)(index + 6), screenx);
             ROM.ByteToArray(data, (UInt16)(index + 7), screeny);
             ROM.ShortToArray(data, (UInt16)(index + 8), distance);
