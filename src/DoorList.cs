@@ -17,13 +17,13 @@ namespace SuperMetroidAutoRepointTool
         public DoorList(ROM rom, Address address) : base(address)
         {
             Address a = null;
-            short temporary = 0;
-            a = new Address(rom.ReadShort(address, temporary), 131);
+            short offset = 0;
+            a = new Address(rom.ReadShort(address, offset), 131);
             while (a.Valid() && a.GetShortAddressSNES() != 65535)
             {
                 doors.Add(new Door(rom, a));
-                temporary += 2;
-                a = new Address(rom.ReadShort(address, temporary), 131);
+                offset += 2;
+                a = new Address(rom.ReadShort(address, offset), 131);
             }
         }
 
@@ -59,16 +59,16 @@ namespace SuperMetroidAutoRepointTool
 
         public override void GetROMdata(byte[] data, ushort index)
         {
-            ushort temporary = index;
+            ushort offset = index;
             foreach (Door d in this.doors)
             {
-                ROM.ShortAddressToArray(data, temporary, d.address);
-                temporary += 2;
+                ROM.ShortAddressToArray(data, offset, d.address);
+                offset += 2;
             }
             for (int i = 0; i < this.padzero; i++)
             {
-                ROM.ByteToArray(data, temporary, 0);
-                temporary++;
+                ROM.ByteToArray(data, offset, 0);
+                offset++;
             }
         }
 
