@@ -18,16 +18,16 @@ namespace SuperMetroidAutoRepointTool
         {
             Address a = null;
             short offset = 0;
-            a = new Address(rom.ReadShort(address, offset), 131);
-            while (a.Valid() && a.GetShortAddressSNES() != 65535)
+            a = new Address(rom.ReadShort(address, offset), 0x83);
+            while (a.Valid() && a.GetShortAddressSNES() != 0xFFFF)
             {
                 doors.Add(new Door(rom, a));
                 offset += 2;
-                a = new Address(rom.ReadShort(address, offset), 131);
+                a = new Address(rom.ReadShort(address, offset), 0x83);
             }
         }
 
-        public DoorList(XmlElement node) : base(143)
+        public DoorList(XmlElement node) : base(0x8F)
         {
             foreach (XmlElement childNode in node.ChildNodes)
                 doors.Add(new Door(childNode));
@@ -40,7 +40,7 @@ namespace SuperMetroidAutoRepointTool
             this.padzero = copyData.padzero;
         }
 
-        public DoorList() : base(143) { }
+        public DoorList() : base(0x8F) { }
 
         public override bool Equals(object o)
         {
