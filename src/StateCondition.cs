@@ -33,15 +33,15 @@ namespace SuperMetroidAutoRepointTool
         {
             arglength = new Dictionary<Address, byte>
             {
-                {new Address((ushort)0xE5E6,0x8F),0x0},
-                {new Address((ushort)0xE5EB,0x8F),0x2},
-                {new Address((ushort)0xE5FF,0x8F),0x0},
-                {new Address((ushort)0xE612,0x8F),0x1},
-                {new Address((ushort)0xE629,0x8F),0x1},
-                {new Address((ushort)0xE640,0x8F),0x0},
-                {new Address((ushort)0xE652,0x8F),0x0},
-                {new Address((ushort)0xE669,0x8F),0x0},
-                {new Address((ushort)0xE678,0x8F),0x0},
+                {new Address(0xE5E6,0x8F),0x0},
+                {new Address(0xE5EB,0x8F),0x2},
+                {new Address(0xE5FF,0x8F),0x0},
+                {new Address(0xE612,0x8F),0x1},
+                {new Address(0xE629,0x8F),0x1},
+                {new Address(0xE640,0x8F),0x0},
+                {new Address(0xE652,0x8F),0x0},
+                {new Address(0xE669,0x8F),0x0},
+                {new Address(0xE678,0x8F),0x0},
             };
         }
         #region Constructors
