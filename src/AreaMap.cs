@@ -353,21 +353,21 @@ namespace SuperMetroidAutoRepointTool
         }
         public void SaveToRom(ROM rom)
         {
-            rom.WriteByteArray(new Address(0xB58000u + 0x1000u * area), tileData, (ushort)0x1000);
+            rom.WriteByteArray(new Address(0xB58000u + 0x1000u * area), tileData, 0x1000);
 
             Address ptr;
             Address ptro = new Address(rom.ReadShort(new Address(0x829631u), 0), 0x82);
             ptr = new Address(rom.ReadShort(ptro + (area * 2), 0), 0x82);
             if (ptr.Valid())
             {
-                rom.WriteByteArray(ptr, areaName, (ushort)24);
+                rom.WriteByteArray(ptr, areaName, 24);
             }
             ptro = new Address(rom.ReadShort(new Address(0x82BB4Cu), 0), 0x82);
             rom.WriteShort(ptro + (area * 2), areaLabelList.address.GetShortAddressSNES(), 0, 1);
             ptr = new Address(rom.ReadShort(new Address(0x829717u + area * 2u), 0), 0x82);
             if (ptr.Valid())
             {
-                rom.WriteByteArray(ptr, mapStationData, (ushort)0x100);
+                rom.WriteByteArray(ptr, mapStationData, 0x100);
             }
             if (bossIconList.list.Count == 0)
             {
@@ -422,13 +422,13 @@ namespace SuperMetroidAutoRepointTool
             StringBuilder text = new StringBuilder();
             for (int i = 0; i < this.tileData.Length; i++)
             {
-                if (i % (int)0x20 == 0)
+                if (i % 0x20 == 0)
                 {
                     text.AppendLine();
                     text.Append("        ");
                 }
                 text.Append(String.Format("{0:X2}", this.tileData[i]));
-                if (i % (int)0x20 < (int)0x1F && i < this.tileData.Length - (int)1) text.Append(' ');
+                if (i % 0x20 < 0x1F && i < this.tileData.Length - 1) text.Append(' ');
             }
             text.AppendLine();
             text.Append("      ");
@@ -438,13 +438,13 @@ namespace SuperMetroidAutoRepointTool
             text = new StringBuilder();
             for (int i = 0; i < this.areaName.Length; i++)
             {
-                if (i % (int)0x20 == 0)
+                if (i % 0x20 == 0)
                 {
                     text.AppendLine();
                     text.Append("        ");
                 }
                 text.Append(String.Format("{0:X2}", this.areaName[i]));
-                if (i % (int)0x20 < (int)0x1F && i < this.areaName.Length - (int)1) text.Append(' ');
+                if (i % 0x20 < 0x1F && i < this.areaName.Length - 1) text.Append(' ');
             }
             text.AppendLine();
             text.Append("      ");
@@ -454,13 +454,13 @@ namespace SuperMetroidAutoRepointTool
             text = new StringBuilder();
             for (int i = 0; i < this.mapStationData.Length; i++)
             {
-                if (i % (int)0x20 == 0)
+                if (i % 0x20 == 0)
                 {
                     text.AppendLine();
                     text.Append("        ");
                 }
                 text.Append(String.Format("{0:X2}", this.mapStationData[i]));
-                if (i % (int)0x20 < (int)0x1F && i < this.mapStationData.Length - (int)1) text.Append(' ');
+                if (i % 0x20 < 0x1F && i < this.mapStationData.Length - 1) text.Append(' ');
             }
             text.AppendLine();
             text.Append("      ");
