@@ -98,9 +98,9 @@ namespace SuperMetroidAutoRepointTool
         }
         public MapIconList(MapIconList copyData) : base(copyData.address)
         {
-            foreach (var label in copyData.list)
+            foreach (var icon in copyData.list)
             {
-                list.Add(new MapIcon(label));
+                list.Add(new MapIcon(icon));
             }
         }
         public MapIconList() : base((byte)0x82) { }
@@ -120,9 +120,9 @@ namespace SuperMetroidAutoRepointTool
             }
 
             ushort size = 2;
-            foreach (var label in list)
+            foreach (var icon in list)
             {
-                size += label.GetROMsize();
+                size += icon.GetROMsize();
             }
             return size;
         }
@@ -133,19 +133,19 @@ namespace SuperMetroidAutoRepointTool
                 return;
             }
             ushort offset = index;
-            foreach (var label in list)
+            foreach (var icon in list)
             {
-                label.GetROMdata(data, offset);
-                offset += label.GetROMsize();
+                icon.GetROMdata(data, offset);
+                offset += icon.GetROMsize();
             }
             ROM.ShortToArray(data, offset, 0xFFFF);
         }
         public XmlElement GetXML(XmlDocument doc, string name)
         {
             XmlElement node = doc.CreateElement(name);
-            foreach (var label in list)
+            foreach (var icon in list)
             {
-                node.AppendChild(label.GetXML(doc));
+                node.AppendChild(icon.GetXML(doc));
             }
             return node;
         }
