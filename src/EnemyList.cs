@@ -22,19 +22,17 @@ namespace SuperMetroidAutoRepointTool
         public EnemyList(ROM rom, Address address) : base(address)
         {
             killcount = 0;
-            Enemy e;
-            short temp = 0;
+            short offset = 0;
             Address enemy;
             bool done = false;
             do
             {
-                enemy = new Address((ushort)(address.GetShortAddressSNES() + temp), 161);
+                enemy = new Address((ushort)(address.GetShortAddressSNES() + offset), 161);
                 done = rom.ReadShort(enemy, 0) == 0xffff;
                 if (!done)
                 {
-                    e = new Enemy(rom, enemy);
-                    this.enemies.Add(e);
-                    temp += 16;
+                    this.enemies.Add(new Enemy(rom, enemy));
+                    offset += 16;
                 }
             } while (!done);
             this.killcount = rom.ReadByte(enemy, 2);
@@ -85,15 +83,15 @@ namespace SuperMetroidAutoRepointTool
 
         public override void GetROMdata(byte[] data, ushort index)
         {
-            ushort temporary = index;
+            ushort offset = index;
             foreach (Enemy e in this.enemies)
             {
-                e.GetROMdata(data, temporary);
-                temporary += e.GetROMsize();
+                e.GetROMdata(data, offset);
+                offset += e.GetROMsize();
             }
-            ROM.ShortToArray(data, temporary, 0xffff);
-            temporary += 2;
-            ROM.ByteToArray(data, temporary, killcount);
+            ROM.ShortToArray(data, offset, 0xffff);
+            offset += 2;
+            ROM.ByteToArray(data, offset, killcount);
         }
 
         public override XmlElement GetXML(XmlDocument doc)

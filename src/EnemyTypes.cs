@@ -16,19 +16,17 @@ namespace SuperMetroidAutoRepointTool
 
         public EnemyTypes(ROM rom, Address address) : base(address)
         {
-            EnemyType e;
-            short temp = 0;
+            short offset = 0;
             Address enemy;
             bool done = false;
             do
             {
-                enemy = new Address((ushort)(address.GetShortAddressSNES() + temp), 180);
+                enemy = new Address((ushort)(address.GetShortAddressSNES() + offset), 180);
                 done = rom.ReadShort(enemy, 0) == 0xffff;
                 if (!done)
                 {
-                    e = new EnemyType(rom, enemy);
-                    this.enemies.Add(e);
-                    temp += 4;
+                    this.enemies.Add(new EnemyType(rom, enemy));
+                    offset += 4;
                 }
             } while (!done);
         }
@@ -71,13 +69,13 @@ namespace SuperMetroidAutoRepointTool
 
         public override void GetROMdata(byte[] data, ushort index)
         {
-            ushort temporary = index;
+            ushort offset = index;
             foreach (EnemyType e in this.enemies)
             {
-                e.GetROMdata(data, temporary);
-                temporary += e.GetROMsize();
+                e.GetROMdata(data, offset);
+                offset += e.GetROMsize();
             }
-            ROM.ShortToArray(data, temporary, 0xffff);
+            ROM.ShortToArray(data, offset, 0xffff);
         }
 
         public override XmlElement GetXML(XmlDocument doc)
