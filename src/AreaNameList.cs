@@ -50,13 +50,13 @@ namespace SuperMetroidAutoRepointTool
             for (int i = 0; i < 8; i++)
                 addresses[i] = lists[i].address;
             ushort checksum = GetChecksum(addresses);
-            ushort temp = index;
-            ROM.ShortToArray(data, temp, checksum);
-            temp += 2;
+            ushort offset = index;
+            ROM.ShortToArray(data, offset, checksum);
+            offset += 2;
             for (int i = 0; i < 8; i++)
             {
-                ROM.ShortAddressToArray(data, temp, addresses[i]);
-                temp += 2;
+                ROM.ShortAddressToArray(data, offset, addresses[i]);
+                offset += 2;
             }
         }
 

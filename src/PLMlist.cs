@@ -16,8 +16,6 @@ namespace SuperMetroidAutoRepointTool
         public PLMlist(ROM rom, Address address)
             : base(address)
         {
-            PLM tempPLM;
-
             short offset = 0;
             Address ad;
             bool stop = false;
@@ -28,8 +26,7 @@ namespace SuperMetroidAutoRepointTool
                 stop = (rom.ReadShort(ad, 0) == 0);
                 if (!stop)
                 {
-                    tempPLM = new PLM(rom, ad);
-                    PLMs.Add(tempPLM);
+                    PLMs.Add(new PLM(rom, ad));
                     offset += 0x6;
                 }
             }
