@@ -9,7 +9,7 @@ namespace SuperMetroidAutoRepointTool
     public class PLM : ROMObject
     {
 
-        private const ushort scrollType = (ushort)0xB703;
+        private const ushort scrollType = 0xB703;
         private ushort _type;
         public PLMScrollData scrolldata;
 
@@ -87,10 +87,10 @@ namespace SuperMetroidAutoRepointTool
         public PLM()
             : base(0x8F)
         {
-            type = (ushort)0xB63B;
-            x = (byte)0x00;
-            y = (byte)0x00;
-            arg = (ushort)0x8000;
+            type = 0xB63B;
+            x = 0x00;
+            y = 0x00;
+            arg = 0x8000;
             scrolldata = null;
         }
 
