@@ -12,9 +12,7 @@ namespace SuperMetroidAutoRepointTool.BGM
 
         public ChannelAssembly(MusicCollectionSegment segment, Interval<ARAMAddress> interval)
         {
-            ARAMAddress start = interval.GetStart();
-
-            ARAMAddress current = start;
+            ARAMAddress current = interval.GetStart();
             do
             {
                 if (interval.Contains(current))
@@ -198,7 +196,7 @@ namespace SuperMetroidAutoRepointTool.BGM
         {
             ChannelInstruction ret = (ChannelInstruction)copyData.GetType().GetConstructor(new Type[0]).Invoke(new object[0]);
             ret.op = copyData.op;
-            ret.args = ret.args = new byte[getArgsSize(copyData.op)];
+            ret.args = new byte[getArgsSize(copyData.op)];
             copyData.args.CopyTo(ret.args, 0);
             ret.address = copyData.address;
             if (copyData is ExecuteSubroutineLoopChannelInstruction)
