@@ -321,7 +321,7 @@ namespace SuperMetroidAutoRepointTool.BGM
             this.adsr0 = 0x00;
             this.adsr1 = 0x00;
             this.gain = 0x00;
-            this.pitch = (ushort)0x00;
+            this.pitch = 0x00;
             this.id = nextId;
             nextId++;
         }
@@ -463,17 +463,16 @@ namespace SuperMetroidAutoRepointTool.BGM
 
         public SongList(MusicCollectionSegment segment)
         {
-            ARAMAddress start = new ARAMAddress(segment.targetARAMaddress);
-            ARAMAddress current = start;
+            ARAMAddress current = new ARAMAddress(segment.targetARAMaddress);
             this.address = current;
-            ARAMAddress lowestStart = new ARAMAddress((ushort)0xFFFF);
+            ARAMAddress lowestStart = new ARAMAddress(0xFFFF);
             do {
                 ARAMAddress songStart = new ARAMAddress(segment.ReadShort(current));
                 songs.Add(new Song(segment, songStart));
                 if (songStart < lowestStart)
                     lowestStart = songStart;
                 current += 2;
-            } while (current < new ARAMAddress((ushort)0x6C00) && current < lowestStart);
+            } while (current < new ARAMAddress(0x6C00) && current < lowestStart);
         }
 
         public ushort getSize()
