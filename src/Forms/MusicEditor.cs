@@ -404,7 +404,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
 
             Interval<ARAMAddress> dataSegmentInterval = new Interval<ARAMAddress>(
                 new ARAMAddress(musicCollectionSegment.targetARAMaddress),
-                new ARAMAddress((ushort)0xCBFF)
+                new ARAMAddress(0xCBFF)
             );
             songList.address = dataSegmentInterval.Allocate(songList.getSize());
             foreach (Song song in songList.songs) {
@@ -417,7 +417,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
             {
                 Interval<ARAMAddress> channelAssemblyInterval = new Interval<ARAMAddress>(
                     new ARAMAddress(musicCollectionSegment.targetARAMaddress),
-                    new ARAMAddress((ushort)0xCBFF)
+                    new ARAMAddress(0xCBFF)
                 );
                 for (int i = 0; i < channelAssembly.Count; i++) {
                     if (i == channelAssembly.Count - 1 && channelAssembly[i] == null) {
@@ -504,7 +504,7 @@ namespace SuperMetroidAutoRepointTool.Forms {
 
                 Interval<ARAMAddress> dataSegmentInterval = new Interval<ARAMAddress>(
                     new ARAMAddress(musicCollectionSegment.targetARAMaddress),
-                    new ARAMAddress((ushort)0x6CFF)
+                    new ARAMAddress(0x6CFF)
                 );
                 ushort segmentLength = instrumentList.getSize();
                 instrumentList.address = dataSegmentInterval.Allocate(segmentLength);
@@ -527,12 +527,12 @@ namespace SuperMetroidAutoRepointTool.Forms {
 
                 Interval<ARAMAddress> sampleDefDataSegmentInterval = new Interval<ARAMAddress>(
                     new ARAMAddress(sampleDefSegment.targetARAMaddress),
-                    new ARAMAddress((ushort)0x6DFF)
+                    new ARAMAddress(0x6DFF)
                 );
 
                 Interval<ARAMAddress> sampleDataSegmentInterval = new Interval<ARAMAddress>(
                     new ARAMAddress(sampleDataSegment.targetARAMaddress),
-                    new ARAMAddress((ushort)0xFFFF)
+                    new ARAMAddress(0xFFFF)
                 );
 
                 SampleList sampleList = new SampleList();
