@@ -170,7 +170,7 @@ namespace SuperMetroidAutoRepointTool.Forms
 									}
 									if (pitch.alterSpecified)
 									{
-										ev.note = (byte)((decimal)ev.note + pitch.alter);
+										ev.note = (byte)(ev.note + pitch.alter);
 										if (ev.note < 128) ev.note += 8;
 										else if (ev.note > 199) ev.note -= 8;
 									}
