@@ -20,7 +20,7 @@ namespace SuperMetroidAutoRepointTool.GFX
             return raw;
         }
 
-        public uint GetTLP()
+        public uint GetTPL()
         {
             return (uint)((raw & 0x1F) << 3 | ((raw >> 5) & 0x1F) << 11 | ((raw >> 10) & 0x1F) << 19);
         }

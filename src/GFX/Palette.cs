@@ -45,7 +45,7 @@ namespace SuperMetroidAutoRepointTool.GFX
                 }
             }
         }
-        public Palette(FileInfo tlp) : this(File.ReadAllBytes(tlp.FullName), 0, true)
+        public Palette(FileInfo tpl) : this(File.ReadAllBytes(tpl.FullName), 0, true)
         { 
         }
         public override bool Equals(object o)

@@ -68,7 +68,7 @@ namespace SuperMetroidAutoRepointTool.GFX
         {
             for (int i = 0; i < 16; i++)
             {
-                ROM.LongToArray(data, (ushort)(index + i * 3), colors[i].GetTLP());
+                ROM.LongToArray(data, (ushort)(index + i * 3), colors[i].GetTPL());
             }
         }
     }
