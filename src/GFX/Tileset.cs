@@ -24,11 +24,11 @@ namespace SuperMetroidAutoRepointTool.GFX
 
         public Tileset(DirectoryInfo credir) : base(0x8F)
         {
-            foreach (var ttb in credir.EnumerateFiles("*.gfx"))
+            foreach (var gfx in credir.EnumerateFiles("*.gfx"))
             {
                 if (GFXtable != null)
                     break;
-                GFXtable = new GFXTable<GFX4Bit>(ttb);
+                GFXtable = new GFXTable<GFX4Bit>(gfx);
             }
             foreach (var ttb in credir.EnumerateFiles("*.ttb"))
             {
