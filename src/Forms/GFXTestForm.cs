@@ -6,11 +6,11 @@ namespace SuperMetroidAutoRepointTool.Forms
 {
     public partial class GFXTestForm : Form
     {
-        Tileset tiles;
+        Tileset tileset;
 
         public GFXTestForm(Tileset tileset)
         {
-            this.tiles = tileset;
+            this.tileset = tileset;
             InitializeComponent();
             foreach (var tile in tileset.GFXtable.tiles)
             {
@@ -29,15 +29,15 @@ namespace SuperMetroidAutoRepointTool.Forms
             {
                 for (int y = 0; y < 16; y++)
                 {
-                    using (var brush = new SolidBrush(tiles.palette.palettes[x].colors[y].GetSystemColor()))
+                    using (var brush = new SolidBrush(tileset.palette.palettes[x].colors[y].GetSystemColor()))
                         e.Graphics.FillRectangle(brush, new Rectangle(5 + 10 * y, 5 + 10 * x, 10, 10));
                 }
             }
             int curX = 0;
             int curY = 0;
-            foreach (var tile in tiles.GFXtable.tiles)
+            foreach (var tile in tileset.GFXtable.tiles)
             {
-                var colortile = tile.GetColoredPixels(tiles.palette.palettes[0]);
+                var colortile = tile.GetColoredPixels(tileset.palette.palettes[0]);
                 for (int x = 0; x < 8; x++)
                 {
                     for (int y = 0; y < 8; y++)
@@ -61,10 +61,10 @@ namespace SuperMetroidAutoRepointTool.Forms
             }
             for (int x = 0; x < 32; x++)
             {
-                for (int y = 0; y < tiles.tiletable.tiles.Length/32; y++)
+                for (int y = 0; y < tileset.tiletable.tiles.Length/32; y++)
                 {
 
-                    tiles.DrawTile(e.Graphics, (ushort) (x + y*32), new System.Drawing.Point(295 + 16*x, 5 + 16*y), false,
+                    tileset.DrawTile(e.Graphics, (ushort) (x + y*32), new System.Drawing.Point(295 + 16*x, 5 + 16*y), false,
                                    false);
                 }
             }
