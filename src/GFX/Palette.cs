@@ -13,7 +13,7 @@ namespace SuperMetroidAutoRepointTool.GFX
         public PaletteLine[] palettes = new PaletteLine[8];
         public byte[] compressdata;
 
-        public Palette(ROM rom, Address address) : this(rom.GetUncompressedData(address), (ushort) 0)
+        public Palette(ROM rom, Address address) : this(rom.GetUncompressedData(address), 0)
         { 
         }
 
