@@ -17,14 +17,14 @@ namespace SuperMetroidAutoRepointTool.GFX
         { 
         }
 
-        public Palette() : base(128)
+        public Palette() : base(0x80)
         {
             for (int i = 0; i < 8; i++)
             {
                 palettes[i] = new PaletteLine();
             }
         }
-        public Palette(byte[] arr, ushort offset = 0, bool TPL = false) : base(128)
+        public Palette(byte[] arr, ushort offset = 0, bool TPL = false) : base(0x80)
         {
             if (TPL)
             {

@@ -12,7 +12,7 @@ namespace SuperMetroidAutoRepointTool.GFX
         public Tile[][] tiles;
         public byte[] compressdata; 
 
-        public TileTable() : base(128)
+        public TileTable() : base(0x80)
         {
             tiles = new Tile[768][];
             for (int i = 0; i < 768; i++)
@@ -27,7 +27,7 @@ namespace SuperMetroidAutoRepointTool.GFX
         public TileTable(ROM rom, Address address) : this(rom.GetUncompressedData(address))
         { 
         }
-        public TileTable(byte[] arr, ushort offset = 0) : base(128)
+        public TileTable(byte[] arr, ushort offset = 0) : base(0x80)
         {
             if (arr.Length % 8 != 0)
                 throw new ArgumentException("Tile Table is not the correct length");
