@@ -16,8 +16,8 @@ namespace SuperMetroidAutoRepointTool.Demo
         public MovieInstructionHeader()
             : base(0x91)
         {
-            initCode = new Address(9536447);
-            preInstructionCode = new Address(9538203);
+            initCode = new Address(0x9183BF);
+            preInstructionCode = new Address(0x918A9B);
         }
 
         /// <summary>Constructs the specified movie instruction header.</summary>
