@@ -14,7 +14,7 @@ namespace SuperMetroidAutoRepointTool.Demo
 
         /// <summary>An empty constructor for the demo room data list.</summary>
         public DemoRoomDataCollection()
-            : base(0x82)
+            : base(Address.AddressType.DEMO_ROOM)
         {
             demoRoomDataList = new List<DemoRoomData>();
         }

@@ -14,7 +14,7 @@ namespace SuperMetroidAutoRepointTool.Demo
         #region Constructors (2)
 
         public DemoRoomDataCollectionList()
-            : base(0x82)
+            : base(Address.AddressType.DEMO_ROOM)
         {
             demoRoomDataCollectionList = new List<DemoRoomDataCollection>();
         }
@@ -25,7 +25,7 @@ namespace SuperMetroidAutoRepointTool.Demo
             demoRoomDataCollectionList = new List<DemoRoomDataCollection>(length);
             for (short i = 0; i < length * 2; i += 2)
             {
-                var dataAddress = new Address(rom.ReadShort(address, i), 0x82);
+                var dataAddress = new Address(rom.ReadShort(address, i), Address.AddressType.DEMO_ROOM);
                 demoRoomDataCollectionList.Add(new DemoRoomDataCollection(rom, dataAddress, rooms));
             }
         }

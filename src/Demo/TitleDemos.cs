@@ -18,7 +18,7 @@ namespace SuperMetroidAutoRepointTool.Demo
             numCollections = rom.ReadShort(new Address(0x8082A6u), 0);
             defaultUnlockedCollections = rom.ReadShort(new Address(0x808263u), 0);
             var movieDemosAddress = new Address(numCollections == 0 ? (ushort)0xFFFF : rom.ReadShort(new Address(0x91879Fu), 0), 0x91);
-            var roomDemosAddress = new Address(numCollections == 0 ? (ushort)0xFFFF : rom.ReadShort(new Address(0x828691u), 0), 0x82);
+            var roomDemosAddress = new Address(numCollections == 0 ? (ushort)0xFFFF : rom.ReadShort(new Address(0x828691u), 0), Address.AddressType.DEMO_ROOM);
             demoRoomData = new DemoRoomDataCollectionList(rom, roomDemosAddress, numCollections, rooms);
             demoMovieData = new DemoMovieDataCollectionList(rom, movieDemosAddress, demoRoomData);
         }
