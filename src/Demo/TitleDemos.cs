@@ -54,10 +54,10 @@ namespace SuperMetroidAutoRepointTool.Demo
                     var xmlDemos = Directory.EnumerateFiles(demoFolder).OrderBy(f => f);
                     foreach (var xmlDemo in xmlDemos)
                     {
-                        var demoMovieData = new XmlDocument();
-                        demoMovieData.XmlResolver = null;
-                        demoMovieData.Load(xmlDemo);
-                        var dataNode = (XmlElement)demoMovieData.FirstChild;
+                        var doc = new XmlDocument();
+                        doc.XmlResolver = null;
+                        doc.Load(xmlDemo);
+                        var dataNode = (XmlElement)doc.FirstChild;
                         DemoRoomData demoRoomData = null;
                         DemoMovieData demoData = null;
                         foreach (XmlElement element in dataNode.ChildNodes)
