@@ -114,7 +114,7 @@ namespace SuperMetroidAutoRepointTool
             this.txtSMILEexe.Name = "txtSMILEexe";
             this.txtSMILEexe.Size = new System.Drawing.Size(190, 20);
             this.txtSMILEexe.TabIndex = 21;
-            this.txtSMILEexe.TextChanged += new System.EventHandler(this.TxtMDBfile_TextChanged);
+            this.txtSMILEexe.TextChanged += new System.EventHandler(this.TxtSMILEexe_TextChanged);
             // 
             // numLevelBuff
             // 

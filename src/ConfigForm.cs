@@ -264,7 +264,7 @@ namespace SuperMetroidAutoRepointTool
             config.Assembler = txtAssembler.Text;
         }
 
-        private void TxtMDBfile_TextChanged(object sender, EventArgs e)
+        private void TxtSMILEexe_TextChanged(object sender, EventArgs e)
         {
             config.SMILEexe = txtSMILEexe.Text;
         }
