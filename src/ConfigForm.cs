@@ -116,8 +116,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
-                string dir = Path.GetDirectoryName(txtROMfile.Text);
-                openFileDialog1.InitialDirectory = dir;
+                openFileDialog1.InitialDirectory = Path.GetDirectoryName(txtROMfile.Text);
                 openFileDialog1.FileName         = Path.GetFileName(txtROMfile.Text);
             }
             catch (System.ArgumentException)
@@ -137,8 +136,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
-                string dir                      = Path.GetFullPath(txtXMLfolder.Text);
-                folderBrowserDialog1.SelectedPath = dir;
+                folderBrowserDialog1.SelectedPath = Path.GetFullPath(txtXMLfolder.Text);
             }
             catch (System.ArgumentException)
             {
@@ -157,8 +155,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
-                string dir = Path.GetDirectoryName(txtAssembler.Text);
-                openFileDialog2.InitialDirectory = dir;
+                openFileDialog2.InitialDirectory = Path.GetDirectoryName(txtAssembler.Text);
                 openFileDialog2.FileName = Path.GetFileName(txtAssembler.Text);
             }
             catch (System.ArgumentException)
@@ -178,8 +175,7 @@ namespace SuperMetroidAutoRepointTool
         {
             try
             {
-                string dir = Path.GetDirectoryName(txtSMILEexe.Text);
-                openFileDialog2.InitialDirectory = dir;
+                openFileDialog2.InitialDirectory = Path.GetDirectoryName(txtSMILEexe.Text);
                 openFileDialog2.FileName = Path.GetFileName(txtSMILEexe.Text);
             }
             catch (System.ArgumentException)
