@@ -13,18 +13,18 @@ namespace SuperMetroidAutoRepointTool.GFX
         public PaletteLine[] palettes = new PaletteLine[8];
         public byte[] compressdata;
 
-        public Palette(ROM rom, Address address) : this(rom.GetUncompressedData(address), (ushort) 0)
+        public Palette(ROM rom, Address address) : this(rom.GetUncompressedData(address), 0)
         { 
         }
 
-        public Palette() : base(128)
+        public Palette() : base(0x80)
         {
             for (int i = 0; i < 8; i++)
             {
                 palettes[i] = new PaletteLine();
             }
         }
-        public Palette(byte[] arr, ushort offset = 0, bool TPL = false) : base(128)
+        public Palette(byte[] arr, ushort offset = 0, bool TPL = false) : base(0x80)
         {
             if (TPL)
             {
@@ -45,7 +45,7 @@ namespace SuperMetroidAutoRepointTool.GFX
                 }
             }
         }
-        public Palette(FileInfo tlp) : this(File.ReadAllBytes(tlp.FullName), 0, true)
+        public Palette(FileInfo tpl) : this(File.ReadAllBytes(tpl.FullName), 0, true)
         { 
         }
         public override bool Equals(object o)
