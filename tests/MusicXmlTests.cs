@@ -25,7 +25,7 @@ public class MusicXmlTests
             // What the form's Load does once the file is chosen: parse it, one instrument box per part.
             object parts = typeof(ImportMusicForm).GetMethod("Parse", Any).Invoke(null, new object[] { file });
             typeof(ImportMusicForm).GetField("parts", Any).SetValue(form, parts);
-            typeof(ImportMusicForm).GetField("partInstrumentMappingListBoxes", Any).SetValue(form,
+            typeof(ImportMusicForm).GetField("partInstrumentMappingUpDowns", Any).SetValue(form,
                 new List<NumericUpDown> { new NumericUpDown { Value = 24 }, new NumericUpDown { Value = 25 } });
             typeof(ImportMusicForm).GetMethod("saveBGMButton_Click", Any).Invoke(form, new object[] { null, null });
         }

@@ -36,15 +36,15 @@ namespace SuperMetroidAutoRepointTool.Forms
 
 			this.parts = Parse(importMusicXMLDialog.FileName);
 
-			this.partInstrumentMappingListBoxes = new List<NumericUpDown>();
+			this.partInstrumentMappingUpDowns = new List<NumericUpDown>();
 			for (int i = parts.Last()[0].part + 1, j = 0; j < i; j++)
 			{
-				NumericUpDown listBox = new NumericUpDown();
-				listBox.Margin = new Padding(2, 2, 2, 2);
-				listBox.Size = new System.Drawing.Size(80, 20);
-				listBox.Value = 24;
-				flowLayoutPanel1.Controls.Add(listBox);
-				this.partInstrumentMappingListBoxes.Add(listBox);
+				NumericUpDown upDown = new NumericUpDown();
+				upDown.Margin = new Padding(2, 2, 2, 2);
+				upDown.Size = new System.Drawing.Size(80, 20);
+				upDown.Value = 24;
+				flowLayoutPanel1.Controls.Add(upDown);
+				this.partInstrumentMappingUpDowns.Add(upDown);
 			}
 		}
 
@@ -399,50 +399,50 @@ namespace SuperMetroidAutoRepointTool.Forms
 				{
 					hasGenChannelPreamble = true;
 					{
-						var tempo = ChannelInstruction.of<SongVolumeChannelInstruction>();
-						tempo.Volume = 0xF0;
-						instructionList.Add(tempo);
+						var instruction = ChannelInstruction.of<SongVolumeChannelInstruction>();
+						instruction.Volume = 0xF0;
+						instructionList.Add(instruction);
 					}
 					{
-						var tempo = ChannelInstruction.of<TransposeSongChannelInstruction>();
-						tempo.Steps = 0;
-						instructionList.Add(tempo);
+						var instruction = ChannelInstruction.of<TransposeSongChannelInstruction>();
+						instruction.Steps = 0;
+						instructionList.Add(instruction);
 					}
 					{
-						var tempo = ChannelInstruction.of<SetSongSpeedChannelInstruction>();
-						tempo.Speed = 0x2F;
-						instructionList.Add(tempo);
+						var instruction = ChannelInstruction.of<SetSongSpeedChannelInstruction>();
+						instruction.Speed = 0x2F;
+						instructionList.Add(instruction);
 					}
 					{
-						var tempo = ChannelInstruction.of<DisableEchoChannelInstruction>();
-						instructionList.Add(tempo);
+						var instruction = ChannelInstruction.of<DisableEchoChannelInstruction>();
+						instructionList.Add(instruction);
 					}
 				}
 
 				{
-					var tempo = ChannelInstruction.of<TransposeChannelInstruction>();
-					tempo.Steps = 0;
-					instructionList.Add(tempo);
+					var instruction = ChannelInstruction.of<TransposeChannelInstruction>();
+					instruction.Steps = 0;
+					instructionList.Add(instruction);
 				}
 				{
-					var tempo = ChannelInstruction.of<TransposeCentsChannelInstruction>();
-					tempo.Cents = 0;
-					instructionList.Add(tempo);
+					var instruction = ChannelInstruction.of<TransposeCentsChannelInstruction>();
+					instruction.Cents = 0;
+					instructionList.Add(instruction);
 				}
 				{
-					var tempo = ChannelInstruction.of<PanChannelInstruction>();
-					tempo.Pan = 0;
-					instructionList.Add(tempo);
+					var instruction = ChannelInstruction.of<PanChannelInstruction>();
+					instruction.Pan = 0;
+					instructionList.Add(instruction);
 				}
 				{
-					var tempo = ChannelInstruction.of<SetLengthVolumeChannelInstruction>();
-					tempo.Value = 0x60;
-					instructionList.Add(tempo);
+					var instruction = ChannelInstruction.of<SetLengthVolumeChannelInstruction>();
+					instruction.Value = 0x60;
+					instructionList.Add(instruction);
 				}
 				{
-					var tempo = ChannelInstruction.of<SetLengthVolumeChannelInstruction>();
-					tempo.Value = 0x7F;
-					instructionList.Add(tempo);
+					var instruction = ChannelInstruction.of<SetLengthVolumeChannelInstruction>();
+					instruction.Value = 0x7F;
+					instructionList.Add(instruction);
 				}
 
 				double priorLength = 1d;
@@ -452,7 +452,7 @@ namespace SuperMetroidAutoRepointTool.Forms
 					if(ev.part != priorPart)
 					{
 						var insChange = ChannelInstruction.of<ChangeInstrumentChannelInstruction>();
-						insChange.Instrument = (byte)this.partInstrumentMappingListBoxes[ev.part].Value;
+						insChange.Instrument = (byte)this.partInstrumentMappingUpDowns[ev.part].Value;
 						instructionList.Add(insChange);
 					}
 					// Build note
@@ -535,7 +535,7 @@ namespace SuperMetroidAutoRepointTool.Forms
 			base.Dispose(disposing);
 		}
 
-		private List<NumericUpDown> partInstrumentMappingListBoxes = new List<NumericUpDown>();
+		private List<NumericUpDown> partInstrumentMappingUpDowns = new List<NumericUpDown>();
 
 		private void InitializeComponent()
 		{
