@@ -63,7 +63,7 @@ namespace SuperMetroidAutoRepointTool
                 info("Time Ellapsed: " + timer.ElapsedMilliseconds);
             }
         }
-        public Interval<Address> GetRAMUsed()
+        public Interval<Address> GetROMUsed()
         {
             Interval<Address> used = new Interval<Address>();
             foreach (ASMfile asm in ASM)

@@ -193,7 +193,7 @@ namespace SuperMetroidAutoRepointTool
                     asm = new ASMcollection(config.Assembler, asmdir);
                     asm.FindCollisions();
                 }
-                roomgraph.asmspace = asm?.GetRAMUsed() ?? new Interval<Address>();
+                roomgraph.asmspace = asm?.GetROMUsed() ?? new Interval<Address>();
                 roomgraph.ExportToROM(rom);
                 if (project.saveNames)
                     roomgraph.SaveRoomNames(rom);
